@@ -1,0 +1,43 @@
+namespace Fenvarex
+{
+	public partial class EffectSystem 
+	{
+		public partial class policy 
+		{
+			public partial class Implementations 
+			{
+				public class Wind_Direction_Curve {
+					public static void 	Initialize(
+						  EffectSystem.@field.wind.Field field
+						, EffectSystem.fileformat.BinaryFormat.EffectField_Wind res
+						, MathUtil.random random
+					)
+					{
+						field.direction_.set( res.Field_Direction_Curve().Value(ref tempVector, 0) );
+					}
+
+					private static MathUtil.vector3d tempVector = new MathUtil.vector3d();
+					public static void 	Update(
+						  EffectSystem.@field.wind.Field field
+						, EffectSystem.fileformat.BinaryFormat.EffectField_Wind res
+						, EffectSystem.UpdateInfo update_info
+						, EffectSystem.PrimitiveUpdateInfo pui
+					)
+					{
+						field.direction_ = res.Field_Direction_Curve().Value(ref tempVector, pui.life_rate_);
+					}
+
+					public static void 	Prepare(
+						  EffectSystem.@field.FieldInfo dst
+						, EffectSystem.DrawInfo draw_info
+						, EffectSystem.@field.wind.Field field
+						, EffectSystem.fileformat.BinaryFormat.EffectField_Wind res
+						, MathUtil.matrix44 m
+					)
+					{
+					}
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,394 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace Fenvarex
+{
+    public partial class EffectSystem
+    {
+        public partial class Drawing
+        {
+            public partial class Quad : Interface
+            {
+                /// 1頂点辺りの最大ポリゴン数 = 2
+                /// 1ポリゴン辺りの頂点数     = 3
+                /// 1頂点辺りの最大頂点数   = 2 * 3 = 6
+                private const int VertexPerPrimitiveCount = 6;
+                private Resources.Quad res_;
+                private policy.Texture6.PushQuad[] tex_funcPush = new policy.Texture6.PushQuad[2];
+                private policy.Position6.PushQuad pos_funcPush = null;
+                private policy.Color6.PushQuad col_funcPush = null;
+                private int vertex_element_size_ = 0;
+                private int vertex_element_count_ = 0;
+                private DynamicVertexBuffer[] vertex_buffer_ = null;
+                private int start_vertex_pointer_ = 0;
+                public Quad()
+                {
+                }
+                // ----------------------------------------------------------------
+                /**
+	             * @brief	初期化
+	            */
+                public void Initialize(InitializeInfo info, fileformat.BinaryFormat.Base res, int max_child_count, int max_push_count, int vertex_buffer_count)
+                {
+                    vertex_buffer_ = new DynamicVertexBuffer[vertex_buffer_count];
+
+                    res_ = (Resources.Quad)res;
+                    if (res_.Texture_Basic_TextureDrawType() == TextureDrawTypeConst.TextureDrawTypeConst_Normalmapping)
+                    {
+                        vertex_element_size_ = 0;
+                        vertex_element_size_ += 12;
+                        vertex_element_size_ += 16;
+                        vertex_element_size_ += 8;
+                        vertex_element_size_ += 36;
+
+                        vertex_element_count_ = 18;
+
+                        GraphicsDevice device = RenderStateManager.instance().Device;
+                        for (int i = 0; i < vertex_buffer_count; i++)
+                        {
+                            vertex_buffer_[i] =
+                                new DynamicVertexBuffer(
+                                    device,
+                                    GetDeclaration(VertexDeclarationType.VertexDeclaration_Normalmapping),
+                                    (max_child_count * 1 * 6),
+                                    BufferUsage.None
+                                );
+                        }
+                    }
+                    else
+                    {
+                        int tex_reference_count = TextureReferenceCount(res_.Texture_Basic_TextureDrawType());
+                        vertex_element_size_ = 28 + 8 * tex_reference_count;
+                        vertex_element_count_ = 7 + 2 * tex_reference_count;
+
+                        switch (tex_reference_count)
+                        {
+                            case 1:
+                                {
+                                    for (int i = 0; i < vertex_buffer_count; i++)
+                                    {
+                                        vertex_buffer_[i] = new DynamicVertexBuffer
+                                                            (
+                                                                  RenderStateManager.instance().Device,
+                                                                  GetDeclaration(VertexDeclarationType.VertexDeclaration_PCT),
+                                                                  max_child_count * 6,
+                                                                  BufferUsage.None
+                                                              );
+
+                                    }
+                                }
+                                break;
+                            case 2:
+                                {
+
+                                    for (int i = 0; i < vertex_buffer_count; i++)
+                                    {
+                                        vertex_buffer_[i] = new DynamicVertexBuffer
+                                                            (
+                                                                 RenderStateManager.instance().Device,
+                                                                 GetDeclaration(VertexDeclarationType.VertexDeclaration_PCTT),
+                                                                 max_child_count * 6,
+                                                                 BufferUsage.None
+                                                             );
+                                    }
+                                }
+                                break;
+                            default:
+                                MathUtil.ML_ASSERT(false);
+                                break;
+                        }
+                    }
+                    SetDelegateFunction(info);
+                }
+                // ----------------------------------------------------------------
+                // ----------------------------------------------------------------
+                /**
+	             * @brief	Quad用の関数ポインタの設定
+	            */
+                private void SetDelegateFunction(InitializeInfo info)
+                {
+                    // BM2の展開が有効か否か
+                    if (info.Root().IsEnabledBm2())
+                    {
+                        switch (res_.Detail_Basic_QuadType())
+                        {
+                            case QuadTypeConst.QuadTypeConst_Billboard:
+                                pos_funcPush = policy.Position6.Billboard.PushBm2;
+                                break;
+                            case QuadTypeConst.QuadTypeConst_Polygon:
+                                pos_funcPush = policy.Position6.Polygon.PushBm2;
+                                break;
+                            case QuadTypeConst.QuadTypeConst_Polyline:
+                                pos_funcPush = policy.Position6.Polyline.PushBm2;
+                                break;
+                            case QuadTypeConst.QuadTypeConst_Directional:
+                                pos_funcPush = policy.Position6.Directional.PushBm2;
+                                break;
+                            case QuadTypeConst.QuadTypeConst_DirectionalPolyline:
+                                pos_funcPush = policy.Position6.DirectionalPolyline.PushBm2;
+                                break;
+                            case QuadTypeConst.QuadTypeConst_Facing:
+                                pos_funcPush = policy.Position6.Facing.PushBm2;
+                                break;
+                            default:
+                                MathUtil.ML_ASSERT(false);
+                                break;
+                        }
+
+                        if (res_.Blend_Basic_BlendType() == BlendTypeConst.BlendTypeConst_Add ||
+                        res_.Blend_Basic_BlendType() == BlendTypeConst.BlendTypeConst_Sub)
+                        {
+                            col_funcPush = policy.Color6.PushBm2;
+                        }
+                        else
+                        {
+                            col_funcPush = policy.Color6.Push;
+                        }
+                    }
+                    else
+                    {
+                        switch (res_.Detail_Basic_QuadType())
+                        {
+                            case QuadTypeConst.QuadTypeConst_Billboard:
+                                pos_funcPush = policy.Position6.Billboard.Push;
+                                break;
+                            case QuadTypeConst.QuadTypeConst_Polygon:
+                                pos_funcPush = policy.Position6.Polygon.Push;
+                                break;
+                            case QuadTypeConst.QuadTypeConst_Polyline:
+                                pos_funcPush = policy.Position6.Polyline.Push;
+                                break;
+                            case QuadTypeConst.QuadTypeConst_Directional:
+                                pos_funcPush = policy.Position6.Directional.Push;
+                                break;
+                            case QuadTypeConst.QuadTypeConst_DirectionalPolyline:
+                                pos_funcPush = policy.Position6.DirectionalPolyline.Push;
+                                break;
+                            case QuadTypeConst.QuadTypeConst_Facing:
+                                pos_funcPush = policy.Position6.Facing.Push;
+                                break;
+                            default:
+                                MathUtil.ML_ASSERT(false);
+                                break;
+                        }
+                        col_funcPush = policy.Color6.Push;
+                    }
+                    int index = 0;
+                    switch (res_.Texture_Layer1_TextureAnimationType())
+                    {
+                        case TextureAnimationTypeConst.TextureAnimationTypeConst_Nothing:
+                            tex_funcPush[index] = policy.Texture6.PushNothing1;
+                            break;
+                        case TextureAnimationTypeConst.TextureAnimationTypeConst_Crop:
+                            tex_funcPush[index] = policy.Texture6.PushCrop1;
+                            break;
+                        case TextureAnimationTypeConst.TextureAnimationTypeConst_Scroll:
+                            tex_funcPush[index] = policy.Texture6.PushScroll1;
+                            break;
+                        case TextureAnimationTypeConst.TextureAnimationTypeConst_Pattern:
+                            tex_funcPush[index] = policy.Texture6.PushPattern1;
+                            break;
+                        case TextureAnimationTypeConst.TextureAnimationTypeConst_Transform:
+                            tex_funcPush[index] = policy.Texture6.PushTransform1;
+                            break;
+                        default:
+                            MathUtil.ML_ASSERT(false);
+                            break;
+                    }
+
+                    index++;
+                    switch (res_.Texture_Layer2_TextureAnimationType())
+                    {
+                        case TextureAnimationTypeConst.TextureAnimationTypeConst_Nothing:
+                            tex_funcPush[index] = policy.Texture6.PushNothing2;
+                            break;
+                        case TextureAnimationTypeConst.TextureAnimationTypeConst_Crop:
+                            tex_funcPush[index] = policy.Texture6.PushCrop2;
+                            break;
+                        case TextureAnimationTypeConst.TextureAnimationTypeConst_Scroll:
+                            tex_funcPush[index] = policy.Texture6.PushScroll2;
+                            break;
+                        case TextureAnimationTypeConst.TextureAnimationTypeConst_Pattern:
+                            tex_funcPush[index] = policy.Texture6.PushPattern2;
+                            break;
+                        case TextureAnimationTypeConst.TextureAnimationTypeConst_Transform:
+                            tex_funcPush[index] = policy.Texture6.PushTransform2;
+                            break;
+                        default:
+                            MathUtil.ML_ASSERT(false);
+                            break;
+                    }
+                }
+                // ----------------------------------------------------------------
+                // ----------------------------------------------------------------
+                public void Begin(DrawInfo draw_info)
+                {
+                    if (draw_info.OnSetRenderState(draw_info) == false)
+                    {
+                        RenderStateManager.instance().OnRenderState(draw_info, res_);
+                    }
+                }
+                // ----------------------------------------------------------------
+                // ----------------------------------------------------------------
+                public void End(DrawInfo draw_info, ShaderInfo si, VertexContext ctx, int child_count, int push_count)
+                {
+                    if (child_count > 0)
+                    {
+                        ProfileManager pm = ProfileManager.instance();
+                        pm.Draw_AddVertexProcessCount(child_count * VertexPerPrimitiveCount);
+                        pm.Draw_AddPrimitiveProcessCount(EmitterTypeConst.EmitterTypeConst_Quad, child_count);
+                        // ドロー１回行句
+                        pm.Draw_AddVertexArrayDrawCount(1);
+
+                        if (draw_info.OnSetShader(draw_info, si) == false)
+                        {
+                            RenderStateManager rsm = RenderStateManager.instance();
+                            rsm.SetShaderType(draw_info, res_);
+                            rsm.SetShaderValue(draw_info, si, res_);
+
+                            TextureDrawTypeConst draw_type = res_.Texture_Basic_TextureDrawType();
+                            rsm.SetTextureLayer1(draw_info, res_);
+                            if (rsm.SetTextureLayer2(draw_info, res_) == false)
+                            {
+                                draw_type = TextureDrawTypeConst.TextureDrawTypeConst_Basic;
+                            }
+                            rsm.SetTextureDrawType(draw_type);
+
+                            rsm.Apply();
+
+                        }
+
+                        ctx.SetStride(vertex_element_size_);
+                        ctx.SetVertexCount(child_count * VertexPerPrimitiveCount);
+                        ctx.SetPrimType(PrimitiveType.TriangleList);
+
+                        if (draw_info.OnDraw(draw_info, ctx) == false)
+                        {
+                            int draw_index = VertexManager.instance().DrawIndex();
+
+                            GraphicsDevice device = draw_info.Renderer().Device;
+                            device.SetVertexBuffer(vertex_buffer_[draw_index]);
+                            device.DrawPrimitives
+                            (
+                                ctx.PrimType(),
+                                (int)((ctx.Buffer() - ctx.BufferTop()) / vertex_element_size_),
+                                ctx.PrimitiveCount(ctx.VertexCount())
+                            );
+                            device.SetVertexBuffer(null);
+                        }
+                    }
+                }
+                // ----------------------------------------------------------------
+                // ----------------------------------------------------------------
+                public void PushRange(List<Primitives.QuadPrimitives.Primitive> prim, int active_node_count, List<int> active_node_index_array, int index_begin, DrawInfo draw_info, PacketDrawInfo packet_draw_info, Resources.Quad res, int vertex_offset, bool is_enabled_bm2)
+                {
+                    float[] tbl = VertexManager.instance().VertexBuffer();
+                    vertex_offset /= 4;
+                    if (res_.Texture_Basic_TextureDrawType() == TextureDrawTypeConst.TextureDrawTypeConst_Normalmapping)
+                    {
+                        for (int i = 0; i < active_node_count; i++)
+                        {
+                            int index = active_node_index_array[index_begin + i];
+                            Primitives.QuadPrimitives.Primitive p = prim[index];
+                            pos_funcPush(tbl, vertex_offset + 0, p, draw_info, res, packet_draw_info, vertex_element_count_);
+                            col_funcPush(tbl, vertex_offset + 3, p, draw_info, res, packet_draw_info, vertex_element_count_);
+                            tex_funcPush[0](tbl, vertex_offset + 7, p, draw_info, res_, packet_draw_info, vertex_element_count_);
+                            vertex_offset += (vertex_element_count_ * VertexPerPrimitiveCount); ;
+                        }
+                    }
+                    else
+                    {
+                        int tex_reference_count = TextureReferenceCount(res.Texture_Basic_TextureDrawType());
+                        if (tex_reference_count <= 1)
+                        {
+                            for (int i = 0; i < active_node_count; i++)
+                            {
+                                int index = active_node_index_array[index_begin + i];
+                                Primitives.QuadPrimitives.Primitive p = prim[index];
+                                pos_funcPush(tbl, vertex_offset + 0, p, draw_info, res, packet_draw_info, vertex_element_count_);
+                                col_funcPush(tbl, vertex_offset + 3, p, draw_info, res, packet_draw_info, vertex_element_count_);
+                                tex_funcPush[0](tbl, vertex_offset + 7, p, draw_info, res_, packet_draw_info, vertex_element_count_);
+                                vertex_offset += (vertex_element_count_ * VertexPerPrimitiveCount); ;
+                            }
+                        }
+                        else if (tex_reference_count <= 2)
+                        {
+                            for (int i = 0; i < active_node_count; i++)
+                            {
+                                int index = active_node_index_array[index_begin + i];
+                                Primitives.QuadPrimitives.Primitive p = prim[index];
+                                pos_funcPush(tbl, vertex_offset + 0, p, draw_info, res, packet_draw_info, vertex_element_count_);
+                                col_funcPush(tbl, vertex_offset + 3, p, draw_info, res, packet_draw_info, vertex_element_count_);
+                                tex_funcPush[0](tbl, vertex_offset + 7, p, draw_info, res_, packet_draw_info, vertex_element_count_);
+                                tex_funcPush[1](tbl, vertex_offset + 9, p, draw_info, res_, packet_draw_info, vertex_element_count_);
+                                vertex_offset += (vertex_element_count_ * VertexPerPrimitiveCount); ;
+                            }
+                        }
+                    }
+                }
+                // ----------------------------------------------------------------
+                // ----------------------------------------------------------------
+                public int VertexBufferSize(int child_count)
+                {
+                    return child_count * VertexPerPrimitiveCount * vertex_element_size_;
+                }
+                // ----------------------------------------------------------------
+                // ----------------------------------------------------------------
+                public int VertexBufferSize(int child_count, int push_count)
+                {
+                    return VertexBufferSize(child_count);
+                }
+                // ----------------------------------------------------------------
+                // ----------------------------------------------------------------
+                public int TotalVertexBufferSize(int child_count, int push_count)
+                {
+                    return VertexBufferSize(child_count);
+                }
+                // ----------------------------------------------------------------
+                // ----------------------------------------------------------------
+                public void GetVertexInfo(VertexInfo info, int child_count, int push_count)
+                {
+                    info.SetCount(VertexPerPrimitiveCount * child_count);
+                    info.SetSize(vertex_element_size_);
+                    info.SetCountPerPrimitive(VertexPerPrimitiveCount);
+                }
+                // ----------------------------------------------------------------
+                // ----------------------------------------------------------------
+                public void BeginMakeVertex(SceneObjects.RootNodeBase root, int emitter_index)
+                {
+                }
+                // ----------------------------------------------------------------
+                // ----------------------------------------------------------------
+                public void EndMakeVertex(SceneObjects.RootNodeBase root, int emitter_index)
+                {
+                }
+                // ----------------------------------------------------------------
+                // ----------------------------------------------------------------
+                public void PrepareBeginMakeVertex(SceneObjects.RootNodeBase root, int emitter_index)
+                {
+                    start_vertex_pointer_ = root.VertexBuffer(emitter_index, 0);
+
+                }
+                // ----------------------------------------------------------------
+                // ----------------------------------------------------------------
+                public void PrepareEndMakeVertex(SceneObjects.RootNodeBase root, int emitter_index)
+                {
+                    int end_vertex_pointer = root.VertexBuffer(emitter_index, 0);
+                    float[] tbl = VertexManager.instance().VertexBuffer();
+                    int vertex_buffer_index = VertexManager.instance().MakeVertexIndex();
+
+                    int offset_vertex_buffer_count = start_vertex_pointer_ / 4;
+                    int end_vertex_buffer_count = end_vertex_pointer / 4;
+                    int total_vertex_buffer_count = end_vertex_buffer_count - offset_vertex_buffer_count;
+                    vertex_buffer_[vertex_buffer_index].SetData<float>(0, tbl, offset_vertex_buffer_count, total_vertex_buffer_count, 4);
+                }
+                // ----------------------------------------------------------------
+                public bool Visibility()
+                {
+                    return res_.Basic_Meta_Display();
+                }
+            }
+        }
+    }
+}
