@@ -1,3 +1,4 @@
+namespace Fenvarex;
 #region Using
 using System;
 using System.IO;
@@ -9,7 +10,7 @@ public partial class EffectSystem
 	{
 		public partial class BinaryFormat
 		{
-			public class EffectField_Vortex
+			public partial class EffectField_Vortex
 				:
 				Base
 			{
@@ -229,48 +230,6 @@ public partial class EffectSystem
 				public embedded.CurveFloat Blend_Basic_Curve() { return this.Blend_Basic_Curve_; }
 				public float Blend_Basic_AlphaRef() { return this.Blend_Basic_AlphaRef_; }
 				#region FileMapping
-				public void Mapping( ref int position, byte[] stream, ref Header header )
-				{
-					Mapping( ref position, stream, ref header.sign_, header );
-					Mapping( ref position, stream, ref header.version_, header );
-					Mapping( ref position, stream, ref header.data_flag_, header );
-					Mapping( ref position, stream, ref header.runtime_flag_, header );
-					Mapping( ref position, stream, ref header.Padding16, header );
-					Mapping( ref position, stream, ref header.node_offset_, header );
-					Mapping( ref position, stream, ref header.texture_count_, header );
-					Mapping( ref position, stream, ref header.texture_path_offset_, header );
-					Mapping( ref position, stream, ref header.texture_name_offset_, header );
-					Mapping( ref position, stream, ref header.Padding1, header );
-					Mapping( ref position, stream, ref header.model_count_, header );
-					Mapping( ref position, stream, ref header.model_path_offset_, header );
-					Mapping( ref position, stream, ref header.model_name_offset_, header );
-					Mapping( ref position, stream, ref header.Padding2, header );
-					Mapping( ref position, stream, ref header.model_texture_count_, header );
-					Mapping( ref position, stream, ref header.model_texture_path_offset_, header );
-					Mapping( ref position, stream, ref header.model_texture_name_offset_, header );
-					Mapping( ref position, stream, ref header.Padding3, header );
-					Mapping( ref position, stream, ref header.bmsln_count_, header );
-					Mapping( ref position, stream, ref header.bmsln_path_offset_, header );
-					Mapping( ref position, stream, ref header.bmsln_name_offset_, header );
-					Mapping( ref position, stream, ref header.Padding4, header );
-					Mapping( ref position, stream, ref header.emitter_count_, header );
-					Mapping( ref position, stream, ref header.emitter_offset_, header );
-					Mapping( ref position, stream, ref header.Padding5, header );
-					Mapping( ref position, stream, ref header.Padding6, header );
-					Mapping( ref position, stream, ref header.root_userdata_offset_, header );
-					Mapping( ref position, stream, ref header.root_advanced_frame_offset_, header );
-					Mapping( ref position, stream, ref header.root_total_lifetime_offset_, header );
-					Mapping( ref position, stream, ref header.root_whole_z_sort_offset_, header );
-					Mapping( ref position, stream, ref header.root_version1_5_offset_, header );
-					Mapping( ref position, stream, ref header.root_life_offset_, header );
-					Mapping( ref position, stream, ref header.string_offset_, header );
-					Mapping( ref position, stream, ref header.binary_offset_, header );
-					header.root_advanced_frame_value_ = BinaryReader.ReadInt32( stream, ( int )( header.binary_offset_ + header.root_advanced_frame_offset_ ) );
-					header.root_total_lifetime_value_ = BinaryReader.ReadInt32( stream, ( int )( header.binary_offset_ + header.root_total_lifetime_offset_ ) );
-					header.root_whole_z_sort_value_ = Convert.ToBoolean( BinaryReader.ReadInt32( stream, ( int )( header.binary_offset_ + header.root_whole_z_sort_offset_ ) ) );
-					header.root_version1_5_value_ = Convert.ToBoolean( BinaryReader.ReadInt32( stream, ( int )( header.binary_offset_ + header.root_version1_5_offset_ ) ) );
-					header.root_life_value_ = BinaryReader.ReadInt32( stream, ( int )( header.binary_offset_ + header.root_life_offset_ ) );
-				}
 				public void Mapping( ref int position, byte[] stream, fileformat.BinaryFormat.Header header, int start_position )
 				{
 					Mapping( ref position, stream, ref  this.Basic_Meta_Name_, header );

@@ -1,3 +1,4 @@
+namespace Fenvarex;
 public partial class EffectSystem
 {
   public partial class policy

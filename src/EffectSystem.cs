@@ -2,8 +2,8 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
+namespace Fenvarex;
 
 public partial class EffectSystem
 {
@@ -33,16 +33,6 @@ public partial class EffectSystem
 
     //テクスチャのアニメーション情報構造体：テクスチャアニメーションの切取情報構造体
     //元画像を何枚に切り取るのか
-    public enum TextureCropAnimationTypeConst
-    {
-        TextureCropAnimationTypeConst__1x1,     //元画像を    1x1  で切ったもの
-        TextureCropAnimationTypeConst__2x1,     //元画像を    2x1  で切ったもの
-        TextureCropAnimationTypeConst__2x2,     //元画像を    2x2  で切ったもの
-        TextureCropAnimationTypeConst__4x1,     //元画像を    4x1  で切ったもの
-        TextureCropAnimationTypeConst__4x4,     //元画像を    4x4  で切ったもの
-        TextureCropAnimationTypeConst__8x8,     //元画像を    8x8  で切ったもの
-        TextureCropAnimationTypeConst__end,     //テクスチャのアニメーションの切取数
-    }
 
     public struct AnimCrop
     {

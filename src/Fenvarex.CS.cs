@@ -1,4 +1,5 @@
 using System;
+namespace Fenvarex;
 
 public partial class EffectSystem
 {
@@ -8,30 +9,6 @@ public partial class BinaryFormat
 {
 public partial class EffectField_Vortex : Base
 {
-public  System.String Basic_Meta_Name_;
-public  MathUtil.color_rgba Basic_Meta_NodeColor_;
-public  System.Boolean Basic_Meta_Display_;
-public  System.Boolean Basic_Meta_Enable_;
-public  NodeTypeConst Basic_Meta_NodeType_;
-public  System.Int32 Basic_Meta_OptimizeBit_;
-public  FieldTypeConst Basic_Basic_FieldType_;
-public  System.Boolean Basic_Basic_AreaDisplay_;
-public  FieldPosTypeConst Field_Position_FieldPosType_;
-public  MathUtil.vector3d Field_Position_Initial_;
-public  embedded.CurveVector3 Field_Position_Curve_;
-public  FieldAxisTypeConst Field_Axis_FieldAxisType_;
-public  MathUtil.vector3d Field_Axis_Initial_;
-public  embedded.CurveVector3 Field_Axis_Curve_;
-public  FieldMagnitudeTypeConst Field_Magnitude_FieldMagnitudeType_;
-public  System.Boolean Field_Magnitude_ScaleInfluence_;
-public  System.Boolean Field_Magnitude_CentripetalForce_;
-public  System.Single Field_Magnitude_Initial_;
-public  embedded.CurveFloat Field_Magnitude_Curve_;
-public  System.Single Field_Magnitude_Damp_;
-public  FieldAreaTypeConst Field_Area_FieldAreaType_;
-public  System.Single Field_Area_Initial_;
-public  embedded.CurveFloat Field_Area_Curve_;
-public  System.Single Field_Option_Noise_;
 
 public  System.String Basic_Meta_Name() { return Basic_Meta_Name_; }
 

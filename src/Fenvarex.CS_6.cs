@@ -1,4 +1,5 @@
 using System;
+namespace Fenvarex;
 
 public partial class EffectSystem
 {
@@ -62,7 +63,7 @@ public  MathUtil.vector3d Field_CenterPosition_Initial() { return Field_CenterPo
 public  embedded.CurveVector3 Field_CenterPosition_Curve() { return Field_CenterPosition_Curve_; }
 public  FieldInfluenceTypeConst Field_Influence_FieldInfluenceType() { return Field_Influence_FieldInfluenceType_; }
 
-public override void Mapping( ref Int32 position , Byte[] stream , 
+public void Mapping( ref Int32 position , Byte[] stream , 
         Header header ,
         Int32 start_position )
 {

@@ -1,4 +1,5 @@
 using System;
+namespace Fenvarex;
 
 public partial class EffectSystem
 {
@@ -65,7 +66,7 @@ public  embedded.CurveVector3 Field_Slope_Curve() { return Field_Slope_Curve_; }
 
 public  MathUtil.vector3d Field_Judge_Reflection() { return Field_Judge_Reflection_; }
 
-public override void Mapping( ref Int32 position , Byte[] stream , 
+public void Mapping( ref Int32 position , Byte[] stream , 
         Header header ,
         Int32 start_position )
 {

@@ -1,4 +1,5 @@
 using System;
+namespace Fenvarex;
 
 public partial class EffectSystem
 {
@@ -54,7 +55,7 @@ public  Boolean Detail_Soft_EnableSoft() { return Detail_Soft_EnableSoft_; }
 
 public  Single Detail_Soft_Threshold() { return Detail_Soft_Threshold_; }
 
-public override void Mapping( ref Int32 position , Byte[] stream , 
+public void Mapping( ref Int32 position , Byte[] stream , 
         Header header ,
         Int32 start_position )
 {

@@ -1,4 +1,5 @@
 using System;
+namespace Fenvarex;
 
 public partial class EffectSystem
 {

@@ -1,3 +1,4 @@
+namespace Fenvarex;
 #if !MACBASE
 #endif
 using Microsoft.Xna.Framework.Graphics;

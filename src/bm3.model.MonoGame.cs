@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework.Graphics;
+namespace Fenvarex;
 
 public partial class EffectSystem
 {

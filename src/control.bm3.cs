@@ -1,3 +1,4 @@
+namespace Fenvarex;
 public partial class EffectSystem {
     public class ControlParam {
         public void Initialize(EffectSystem.Resources.Null res, MathUtil.random random) {

@@ -1,4 +1,5 @@
 using Microsoft.Xna.Framework.Graphics;
+namespace Fenvarex;
 
 public partial class EffectSystem {
     public partial class RenderStateManager : System.IDisposable {

@@ -238,8 +238,8 @@ namespace Fenvarex
 			protected Microsoft.Xna.Framework.Graphics.VertexDeclaration vertex_decl_ = null;	// 実際の描画に使う頂点宣言
 			protected Microsoft.Xna.Framework.Graphics.Effect effect_ = null;							// エフェクト
 
-			EffectParameter[] matrix_param_ = new EffectParameter[(int)MatrixParamType.MatrixParamCount];			// 行列パラメータ
-			EffectParameter[] vector_param_ = new EffectParameter[(int)VectorParamType.VectorParamCount];		// ベクトルパラメータ
+			EffectParameter[] matrix_param_ = new EffectParameter[(int)MatrixParamType.MatrixParamTypeConst_Max];			// 行列パラメータ
+			EffectParameter[] vector_param_ = new EffectParameter[(int)VectorParamType.VectorParamTypeConst_Max];		// ベクトルパラメータ
 			EffectParameter[] texture_param_ = new EffectParameter[3];	// テクスチャパラメータ
 
 			public static int BM3_REGISTER_LayerNo_BaseTexture = 0;
@@ -259,33 +259,33 @@ namespace Fenvarex
 			}
 			public Shader Load(Microsoft.Xna.Framework.Graphics.GraphicsDevice device,byte[] fx_binary)
 			{
-				effect_ = new Effect(device, fx_binary);
+				effect_ = new Microsoft.Xna.Framework.Graphics.Effect(device, fx_binary);
 				MathUtil.ML_ASSERT(effect_ != null);
 				
 				Microsoft.Xna.Framework.Graphics.EffectParameterCollection param_collect = effect_.Parameters;
 
-				matrix_param_[(int)MatrixParamType.MatrixParamType_WorldViewProj] 		= param_collect["WorldViewProjMatrix"];
-				matrix_param_[(int)MatrixParamType.MatrixParamType_WorldView]     		= param_collect["WorldViewMatrix"];
-				matrix_param_[(int)MatrixParamType.MatrixParamType_WorldViewProjTex]	= param_collect["WorldViewProjTexMatrix"];
-				matrix_param_[(int)MatrixParamType.MatrixParamType_InverseProj]   		= param_collect["InverseProjMatrix"];
+				matrix_param_[(int)MatrixParamType.MatrixParamTypeConst_world_view_proj] 		= param_collect["WorldViewProjMatrix"];
+				matrix_param_[(int)MatrixParamType.MatrixParamTypeConst_world_view]     		= param_collect["WorldViewMatrix"];
+				matrix_param_[(int)MatrixParamType.MatrixParamTypeConst_world_view_proj_tex]	= param_collect["WorldViewProjTexMatrix"];
+				matrix_param_[(int)MatrixParamType.MatrixParamTypeConst_inverse_proj]   		= param_collect["InverseProjMatrix"];
 
-				vector_param_[(int)VectorParamType.VectorParamType_DiffuseColor]      		= param_collect["DiffuseColor"];
-				vector_param_[(int)VectorParamType.VectorParamType_SpecularColor_Pow]      	= param_collect["SpecularColorAndPow"];
-				vector_param_[(int)VectorParamType.VectorParamType_ColorScale]  			= param_collect["ColorScale"];
-				vector_param_[(int)VectorParamType.VectorParamType_OffsetPosition]  		= param_collect["OffsetPosition"];
-				vector_param_[(int)VectorParamType.VectorParamType_AmbientLightColor] 		= param_collect["AmbientLightColor"];
-				vector_param_[(int)VectorParamType.VectorParamType_LightColor]      		= param_collect["LightColor"];
-				vector_param_[(int)VectorParamType.VectorParamType_LightDir]         		= param_collect["LightDir"];
-				vector_param_[(int)VectorParamType.VectorParamType_EmissionColor]     		= param_collect["EmissionColor"];
-				vector_param_[(int)VectorParamType.VectorParamType_Texture0Scroll]    		= param_collect["Texture0Scroll"];
-				vector_param_[(int)VectorParamType.VectorParamType_Texture1Scroll]    		= param_collect["Texture1Scroll"];
-				vector_param_[(int)VectorParamType.VectorParamType_CameraDirection]   		= param_collect["CameraDir"];
-				vector_param_[(int)VectorParamType.VectorParamType_SoftThreshold]     		= param_collect["SoftThreshold"];
-				vector_param_[(int)VectorParamType.VectorParamType_ModelVertexCount]  		= param_collect["ModelVertexCount"];
-				vector_param_[(int)VectorParamType.VectorParamType_PointSpriteScale]  		= param_collect["PointSpriteScale"];
-				vector_param_[(int)VectorParamType.VectorParamType_FogColor]          		= param_collect["FogColor"];
-				vector_param_[(int)VectorParamType.VectorParamType_FogArea]           		= param_collect["FogArea"];
-				vector_param_[(int)VectorParamType.VectorParamType_Reflection_Weight] 		= param_collect["SpecularColorAndPow"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_diffuse_color]      		= param_collect["DiffuseColor"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_specular_color_and_power]      	= param_collect["SpecularColorAndPow"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_color_scale]  			= param_collect["ColorScale"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_offset_position]  		= param_collect["OffsetPosition"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_ambient_light_color] 		= param_collect["AmbientLightColor"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_light_color]      		= param_collect["LightColor"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_light_dir]         		= param_collect["LightDir"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_emission_color]     		= param_collect["EmissionColor"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_texture0_scroll]    		= param_collect["Texture0Scroll"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_texture1_scroll]    		= param_collect["Texture1Scroll"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_camera_dir]   		= param_collect["CameraDir"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_soft_threshold]     		= param_collect["SoftThreshold"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_model_vertex_count]  		= param_collect["ModelVertexCount"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_point_sprite_scale]  		= param_collect["PointSpriteScale"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_fog_color]          		= param_collect["FogColor"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_fog_area]           		= param_collect["FogArea"];
+				vector_param_[(int)VectorParamType.VectorParamTypeConst_ps_specular_color_and_power] 		= param_collect["SpecularColorAndPow"];
 
 				texture_param_[BM3_REGISTER_LayerNo_BaseTexture]	= param_collect["BaseTexture"];
 				texture_param_[BM3_REGISTER_LayerNo_SubTexture]		= param_collect["SubTexture"];
@@ -396,8 +396,8 @@ namespace Fenvarex
 			protected DepthStencilState	m_DepthStencilState;
 			protected Microsoft.Xna.Framework.Graphics.GraphicsDevice graphicsDevice;
 
-			protected TextureAddressTypeConst[]	texture_address_type_ = new TextureAddressTypeConst[(int)TextureLayer.TextureLayer_TextureLayerCount];
-			protected TextureFilterTypeConst[]	texture_filter_type_ = new TextureFilterTypeConst[(int)TextureLayer.TextureLayer_TextureLayerCount];
+			protected TextureAddressTypeConst[]	texture_address_type_ = new TextureAddressTypeConst[(int)TextureLayer.Max];
+			protected TextureFilterTypeConst[]	texture_filter_type_ = new TextureFilterTypeConst[(int)TextureLayer.Max];
 			protected RenderStateChangePolicy	change_policy_ = new RenderStateChangePolicy();
 			protected RenderDevicePolicy		device_policy_ = new RenderDevicePolicy();
 
@@ -405,8 +405,8 @@ namespace Fenvarex
 			protected bool						depth_write_ = false;
 			protected CompareFunction			depth_func_ = CompareFunction.LessEqual;
 
-			protected TextureAddressMode[]			address_mode_ = new TextureAddressMode[(int)TextureLayer.TextureLayer_TextureLayerCount];
-			protected TextureFilter[]				filter_type_ = new TextureFilter[(int)TextureLayer.TextureLayer_TextureLayerCount];
+			protected TextureAddressMode[]			address_mode_ = new TextureAddressMode[(int)TextureLayer.Max];
+			protected TextureFilter[]				filter_type_ = new TextureFilter[(int)TextureLayer.Max];
 
 			RenderStateManager()	// 初期化
 			{
@@ -486,7 +486,7 @@ namespace Fenvarex
 				MathUtil.ML_STATIC_ASSERT(true);
 				MathUtil.ML_STATIC_ASSERT(true);
 			
-				for(int i=0; i<(int)TextureLayer.TextureLayer_TextureLayerCount; ++i) 
+				for(int i=0; i<(int)TextureLayer.Max; ++i) 
 				{
 					texture_address_type_[i] = TextureAddressTypeConst.TextureAddressTypeConst_Repeat;
 					SetTextureAddressType(TextureAddressTypeConst.TextureAddressTypeConst_Repeat,draw_info,

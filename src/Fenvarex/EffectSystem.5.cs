@@ -1051,7 +1051,7 @@ namespace Fenvarex
                     {
                         this.node_base_array_.SetOffsetPosition(offset_position);
                     }
-                    public void SetOffsetPosition(ref Xna.Vector4 offset_position)
+                    public void SetOffsetPosition(ref d3d_vector4 offset_position)
                     {
                         this.node_base_array_.SetOffsetPosition(ref offset_position);
                     }

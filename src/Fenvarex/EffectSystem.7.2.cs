@@ -621,6 +621,7 @@ namespace Fenvarex
 
         public enum TranslateParentNodeInfluenceTypeConst
         {
+            TranslateParentNodeInfluenceTypeConst_Off = -1, // ファイルには無い値 (Off を持たない)
             TranslateParentNodeInfluenceTypeConst_On = 0,
             TranslateParentNodeInfluenceTypeConst_OnGenerateTime = 1,
             TranslateParentNodeInfluenceTypeConst_MAX = 2,

@@ -47,6 +47,7 @@ namespace Fenvarex
 			public static void ML_PTR_ASSERT(bool ptr){ System.Diagnostics.Debug.Assert(ptr); }
 			public static void ML_PTR_ASSERT_MESSAGE(int ptr, string message){}
 			public static void ML_STATIC_ASSERT(bool cond){}
+			public const float ML_PI_4 = (float)(Math.PI / 4.0);
 			#endregion
 			#region utility for ease.
 			public static float ease_in<T>(float rate){ return 0; }
@@ -373,6 +374,8 @@ namespace Fenvarex
 				public float G { get { return Values[1]; } set { Values[1] = value; } }
 				public float B { get { return Values[2]; } set { Values[2] = value; } }
 				public float A { get { return Values[3]; } set { Values[3] = value; } }
+				public float a_ { get { return Values[3]; } set { Values[3] = value; } }
+				public float[] v_ { get { return Values; } }
 				#endregion
 
 				#region operator

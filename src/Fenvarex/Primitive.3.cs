@@ -41,7 +41,7 @@ public partial class EffectSystem
         {
           life_.Initialize( res, random );
           life_.ForceActive();
-          user_object_ = (uint)0;
+          user_object_ = 0;
           previous_position_.set_unit();
         }
 

@@ -35,17 +35,17 @@ public partial class EffectSystem
           Resources.Particle res,
           List<ParentParam> parent_param)
         {
-          MathUtil.ML_STATIC_ASSERT( (int)RotateParentNodeInfluenceTypeConst.RotateParentNodeInfluenceTypeConst_SIZE == 3 );
+          MathUtil.ML_STATIC_ASSERT( (int)RotateParentNodeInfluenceTypeConst.RotateParentNodeInfluenceTypeConst_MAX == 3 );
           MathUtil.ML_STATIC_ASSERT( (int)RotateParentNodeInfluenceTypeConst.RotateParentNodeInfluenceTypeConst_Off == 0 );
           MathUtil.ML_STATIC_ASSERT( (int)RotateParentNodeInfluenceTypeConst.RotateParentNodeInfluenceTypeConst_On  == 1 );
           MathUtil.ML_STATIC_ASSERT( (int)RotateParentNodeInfluenceTypeConst.RotateParentNodeInfluenceTypeConst_OnGenerateTime  == 2 );
           
-          MathUtil.ML_STATIC_ASSERT( (int)ScaleParentNodeInfluenceTypeConst.ScaleParentNodeInfluenceTypeConst_SIZE == 3 );
+          MathUtil.ML_STATIC_ASSERT( (int)ScaleParentNodeInfluenceTypeConst.ScaleParentNodeInfluenceTypeConst_MAX == 3 );
           MathUtil.ML_STATIC_ASSERT( (int)ScaleParentNodeInfluenceTypeConst.ScaleParentNodeInfluenceTypeConst_Off == 0 );
           MathUtil.ML_STATIC_ASSERT( (int)ScaleParentNodeInfluenceTypeConst.ScaleParentNodeInfluenceTypeConst_On  == 1 );
           MathUtil.ML_STATIC_ASSERT( (int)ScaleParentNodeInfluenceTypeConst.ScaleParentNodeInfluenceTypeConst_OnGenerateTime  == 2 );
           
-          MathUtil.ML_STATIC_ASSERT( (int)TranslateParentNodeInfluenceTypeConst.TranslateParentNodeInfluenceTypeConst_SIZE == 2 );
+          MathUtil.ML_STATIC_ASSERT( (int)TranslateParentNodeInfluenceTypeConst.TranslateParentNodeInfluenceTypeConst_MAX == 2 );
           MathUtil.ML_STATIC_ASSERT( (int)TranslateParentNodeInfluenceTypeConst.TranslateParentNodeInfluenceTypeConst_On  == 0 );
           MathUtil.ML_STATIC_ASSERT( (int)TranslateParentNodeInfluenceTypeConst.TranslateParentNodeInfluenceTypeConst_OnGenerateTime  == 1 );
 

@@ -1,5 +1,5 @@
 namespace Fenvarex.Xna.Importer {
-    using EffectSystem.model;
+    using static EffectSystem.model;
     using Microsoft.Xna.Framework.Graphics;
     using System;
     using System.IO;

@@ -1,6 +1,6 @@
 namespace Fenvarex.Xna.Importer {
-    using EffectSystem.ResourceLinks;
-    using EffectSystem.Resources;
+    using static EffectSystem.ResourceLinks;
+    using static EffectSystem.Resources;
     using Microsoft.Xna.Framework.Graphics;
     using System;
     using System.IO;
@@ -52,7 +52,7 @@ namespace Fenvarex.Xna.Importer {
             name_ = string.Empty;
         }
 
-        public Root Image() {
+        public override Root Image() {
             return root_;
         }
 

@@ -1,0 +1,7 @@
+namespace Fenvarex
+{
+	public partial class EffectSystem
+	{
+		public partial class DrawInfoPlatformDependency { }
+	}
+}
