@@ -55,6 +55,8 @@ public partial class EffectSystem
 
             public bool InitializePrimZList(int count)
             {
+                prim_z_plist_[0] = new PrimZPList();
+                prim_z_plist_[1] = new PrimZPList();
                 prim_z_plist_[0].Initialize(count);
                 prim_z_plist_[1].Initialize(count);
                 prim_z_plist_current_ = prim_z_plist_[0];

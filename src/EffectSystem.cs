@@ -8,7 +8,8 @@ namespace Fenvarex;
 public partial class EffectSystem
 {
     private const String BASE_CONTENT_FOLDER = "Shaders/";
-    private static int[] TextureDrawTypeConst_Table;
+    //テクスチャ参照数：Basic, Alpha, Add, Sub, Reverse, Normalmapping(法線マップは1層目のUVを共有)
+    private static int[] TextureDrawTypeConst_Table = { 1, 2, 2, 2, 2, 1 };
 
     #region アニメーション
     //概要：テクスチャの参照数を取得
@@ -29,6 +30,8 @@ public partial class EffectSystem
     {
         public Vector2 top_left_;//座標左上
         public Vector2 bottom_right_;//座標右下
+        public float u_;//U（左上位置または幅）
+        public float v_;//V（左上位置または高さ）
     }
 
     //テクスチャのアニメーション情報構造体：テクスチャアニメーションの切取情報構造体
@@ -38,6 +41,8 @@ public partial class EffectSystem
     {
         public int count_;              //切り取る数
         public TextureCoordinate[] anim_crop_;    //切取情報配列
+        public TextureCoordinate[] origin_ { get { return anim_crop_; } }   //各コマの左上
+        public TextureCoordinate size_;         //1コマの幅・高さ
     }
 
     public static int Texture_Layer_TextureCropAnimationCount(TextureCropAnimationTypeConst type)//Texture_Layer_TextureCropAnimationCount
@@ -59,14 +64,39 @@ public partial class EffectSystem
         return anim_crop_array[(int)type];
     }
 
-    public static TextureCoordinate[] crop_size;
-    private static TextureCoordinate[] origin1x1;
-    private static TextureCoordinate[] origin2x1;
-    private static TextureCoordinate[] origin4x1;
-    private static TextureCoordinate[] origin2x2;
-    private static TextureCoordinate[] origin4x4;
-    private static TextureCoordinate[] origin8x8;
-    private static AnimCrop[] anim_crop_array;
+    //横x個、縦y個に切り取った1コマのサイズ
+    private static TextureCoordinate CropSize(int x, int y)
+    {
+        return new TextureCoordinate { u_ = 1.0f / x, v_ = 1.0f / y };
+    }
+    //各コマの左上（左から右、上から下の順）
+    private static TextureCoordinate[] CropOrigin(int x, int y)
+    {
+        TextureCoordinate[] origin = new TextureCoordinate[x * y];
+        for (int i = 0; i < origin.Length; ++i)
+        {
+            origin[i].u_ = (float)(i % x) / x;
+            origin[i].v_ = (float)(i / x) / y;
+        }
+        return origin;
+    }
+
+    //TextureCropAnimationTypeConst 順：1x1, 2x1, 4x1, 2x2, 4x4, 8x8
+    public static TextureCoordinate[] crop_size = { CropSize(1, 1), CropSize(2, 1), CropSize(4, 1), CropSize(2, 2), CropSize(4, 4), CropSize(8, 8) };
+    private static TextureCoordinate[] origin1x1 = CropOrigin(1, 1);
+    private static TextureCoordinate[] origin2x1 = CropOrigin(2, 1);
+    private static TextureCoordinate[] origin4x1 = CropOrigin(4, 1);
+    private static TextureCoordinate[] origin2x2 = CropOrigin(2, 2);
+    private static TextureCoordinate[] origin4x4 = CropOrigin(4, 4);
+    private static TextureCoordinate[] origin8x8 = CropOrigin(8, 8);
+    private static AnimCrop[] anim_crop_array = {
+        new AnimCrop { count_ = 1 * 1, size_ = crop_size[0], anim_crop_ = origin1x1 },
+        new AnimCrop { count_ = 2 * 1, size_ = crop_size[1], anim_crop_ = origin2x1 },
+        new AnimCrop { count_ = 4 * 1, size_ = crop_size[2], anim_crop_ = origin4x1 },
+        new AnimCrop { count_ = 2 * 2, size_ = crop_size[3], anim_crop_ = origin2x2 },
+        new AnimCrop { count_ = 4 * 4, size_ = crop_size[4], anim_crop_ = origin4x4 },
+        new AnimCrop { count_ = 8 * 8, size_ = crop_size[5], anim_crop_ = origin8x8 },
+    };
     #endregion
 
     #region 頂点宣言

@@ -5,6 +5,13 @@ public partial class EffectSystem
   {
     public class ChildGenerateTiming_Generate
     {
+      // GenerateTypeConst と同じ値
+      enum ParticleGenerateType_csharp
+      {
+        ParticleGenerateType_Constant = GenerateTypeConst.GenerateTypeConst_Constant,
+        ParticleGenerateType_Timing = GenerateTypeConst.GenerateTypeConst_Timing,
+      }
+
       ChildGenerateTimingConst const_ = new ChildGenerateTimingConst();
       ChildGenerateTimingTiming timing_ = new ChildGenerateTimingTiming();
       Life_Normal life_ = new Life_Normal();

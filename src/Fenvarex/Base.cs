@@ -64,6 +64,15 @@ namespace Fenvarex
                                     new_reference.Allocate(cur_res);
                                     child_buffer_.Add(new_reference);
                                     break;
+                                case NodeTypeConst.NodeTypeConst_FieldGravity :
+                                case NodeTypeConst.NodeTypeConst_FieldWind :
+                                case NodeTypeConst.NodeTypeConst_FieldVortex :
+                                case NodeTypeConst.NodeTypeConst_FieldRadialpower :
+                                case NodeTypeConst.NodeTypeConst_FieldDeceleration :
+                                case NodeTypeConst.NodeTypeConst_FieldCollision :
+                                case NodeTypeConst.NodeTypeConst_FieldGoal :
+                                    // フィールドは AllocNode で確保する
+                                    break;
                                 default:
                                     MathUtil.ML_ASSERT(false);
                                     break;

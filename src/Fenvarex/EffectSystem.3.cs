@@ -911,6 +911,7 @@ namespace Fenvarex
 
                 public SimpleParticle(EffectSystem.fileformat.BinaryFormat.Base res) {
                     res_ = (Resources.SimpleParticle)res;
+                    drawInfo = new EffectSystem.PacketDrawInfo();
                     drawInfo.Initialize();
                 }
 

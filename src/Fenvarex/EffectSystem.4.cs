@@ -526,8 +526,9 @@ namespace Fenvarex
 							child_array = Res().ChildArray();
 							int child_size;
 							child_size = child_array.Count;
-							foreach (int offset in active_node_index_)
+							for (int i = 0; i < active_node_count_; i++)
 							{
+								int offset = active_node_index_[i];
 								EffectSystem.Primitives.QuadPrimitives.Primitive primitive;
 								primitive = prim_param_array_[offset];
 								primitive_info.life_rate_ = primitive.LifeRate();

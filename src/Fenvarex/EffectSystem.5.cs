@@ -36,6 +36,8 @@ namespace Fenvarex
                     }
                     public virtual bool IsExpired() { return false; }
 
+                    protected List<fileformat.BinaryFormat.Base> field_res_ = new List<fileformat.BinaryFormat.Base>(); // field_buffer_ の並びに対応する子のフィールドのリソース
+
                     private bool AllocNode(int32 node_count)
                     {
                         this.AllocNodeBase(node_count);
@@ -71,6 +73,7 @@ namespace Fenvarex
                                         this.field_count_++;
                                         break;
                                 }
+                                if (this.field_res_.Count < this.field_count_) this.field_res_.Add(child_array[i]);
                             }   
                         }
 
@@ -419,7 +422,7 @@ namespace Fenvarex
                             {
                                 for (int j = 0; j < this.field_count_; j++)
                                 {
-                                    this.field_buffer_[i * this.field_count_ + j].Initialize(this.Res().ChildArray()[j], this.random_);
+                                    this.field_buffer_[i * this.field_count_ + j].Initialize(this.field_res_[j], this.random_);
                                 }
                             }
                         }
@@ -760,7 +763,7 @@ namespace Fenvarex
                                     
                                 for(int i=0; i<this.field_count_; ++i)
                                 {
-                                    this.field_buffer_[node_index*this.field_count_+i].Update(info, this.Res().ChildArray()[i], prim_info);
+                                    this.field_buffer_[node_index*this.field_count_+i].Update(info, this.field_res_[i], prim_info);
                                 }
                             }
                         }
@@ -783,7 +786,7 @@ namespace Fenvarex
                                 for(int i=0; i<this.field_count_; ++i)
                                 {
                                     this.field_buffer_[node_index*this.field_count_+i].Prepare(ref cp.field_info_,
-                                                                    this.Res().ChildArray()[i],
+                                                                    this.field_res_[i],
                                                                     info,
                                                                     this.root_,
                                                                     nb.Matrix(),

@@ -469,6 +469,12 @@ namespace Fenvarex
             ResourceTypeConst_FORCE32 = 0x7fffffff,
         }
 
+        public enum RotateModeTypeConst
+        {
+            RotateModeTypeConst_Off = 0,
+            RotateModeTypeConst_On = 1,
+        }
+
         public enum RotateParentNodeInfluenceTypeConst
         {
             RotateParentNodeInfluenceTypeConst_Off = 0,
@@ -486,6 +492,12 @@ namespace Fenvarex
             RotateTypeConst_CurveSpeed = 3,
             RotateTypeConst_MAX = 4,
             RotateTypeConst_FORCE32 = 0x7fffffff,
+        }
+
+        public enum ScaleModeTypeConst
+        {
+            ScaleModeTypeConst_Off = 0,
+            ScaleModeTypeConst_On = 1,
         }
 
         public enum ScaleParentNodeInfluenceTypeConst
@@ -617,6 +629,12 @@ namespace Fenvarex
             TransformTypeConst_Vertex = 2,
             TransformTypeConst_MAX = 3,
             TransformTypeConst_FORCE32 = 0x7fffffff,
+        }
+
+        public enum TranslateModeTypeConst
+        {
+            TranslateModeTypeConst_Off = -1,
+            TranslateModeTypeConst_On = 0,
         }
 
         public enum TranslateParentNodeInfluenceTypeConst

@@ -243,6 +243,7 @@ namespace Fenvarex
 					{
 						int			_num			= binaryReader.ReadInt32( stream, position );		position += 4;
 						uint		_gotsub_offset	= binaryReader.ReadUInt32( stream, position );		position += 4;
+						v = new EffectSystem.embedded.UserData();
 					}
 				}
 				public partial class EffectEmitter_MassParticle : EffectSystem.fileformat.BinaryFormat.Base
