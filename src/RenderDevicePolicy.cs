@@ -8,7 +8,7 @@ public partial class EffectSystem
 
     public partial class RenderDevicePolicy : RenderDevicePolicyBase
     {
-        private static texture.HandleBase texHandle;
+        private static texture.HandleBase texHandle = new texture.HandleBase();
 
         #region inline methods
         public bool SetTexture(DrawInfo draw_info, string name,
@@ -20,7 +20,7 @@ public partial class EffectSystem
                                                 name,
                                                 draw_info.Renderer());
 
-            if (type != TextureAnimationTypeConst.STATIC && tex != null)
+            if (tex != null)
             {
                 ProfileManager.instance().Draw_AddTextureSwitchCount(1);
                 texHandle.SetTexture(tex);

@@ -133,11 +133,154 @@ namespace Fenvarex
 				public List<VertexBuffer>	vertex_buffer_array_ = null;
 				public int vtx_handle_ = 0;
 				public int max_vertex_size_ = 0;
+				public VertexMemoryInfo memory_info_ = new VertexMemoryInfo();	// 今回確保した頂点メモリ
 			}
 
 			static protected VertexInfo				t_vertexinfo = new VertexInfo();	// 頂点情報　ノードから取得する情報
 			static protected ShaderInfo t_shaderinfo = new ShaderInfo();	// シェーダ情報　ノードから取得する情報
 			static protected VertexContext ctx = new VertexContext();	// 頂点バッファ情報
+
+			protected SceneObjects.RootNodeBase	root_ = null;
+			protected VertexBufferContext[]		vtx_buf_ctx_ = null;	// 頂点バッファ毎の情報
+			protected int						vertex_buffer_array_size_ = 0;	// エミッタ数
+
+			// エミッタ毎に描画オブジェクトを作り、頂点バッファ毎の管理情報を用意する
+			// (root の子供数・プッシュ数には SetMaxParticleCount で最大数が積まれている)
+			public bool Initialize(InitializeInfo info,int emitter_count,int vertex_buffer_count)
+			{
+				root_ = info.Root();
+				vertex_buffer_array_size_ = emitter_count;
+				vtx_buf_ctx_ = new VertexBufferContext[vertex_buffer_count];
+				for(int i = 0;i < vertex_buffer_count;i++)
+				{
+					vtx_buf_ctx_[i] = new VertexBufferContext();
+					vtx_buf_ctx_[i].vertex_buffer_array_ = new List<VertexBuffer>(emitter_count);
+				}
+
+				for(int i = 0;i < emitter_count;i++)
+				{
+					EmitterTypeConst type = root_.ResourceEmitterType(i);
+					fileformat.BinaryFormat.Base res = root_.ResourceEmitter(i);
+					Drawing.Interface drawing = CreateDrawing(type);
+					if(drawing == null)
+						return false;
+					drawing.Initialize(info,res,root_.ChildCount(i),root_.PushCount(i),vertex_buffer_count);
+
+					foreach(VertexBufferContext vtx_ctx in vtx_buf_ctx_)
+					{
+						VertexBuffer buffer = new VertexBuffer(type,res);
+						buffer.SetEmitterBuffer(drawing);
+						vtx_ctx.vertex_buffer_array_.Add(buffer);
+						vtx_ctx.max_vertex_size_ += buffer.TotalBufferSize(root_.ChildCount(i),root_.PushCount(i));
+					}
+				}
+				return true;
+			}
+
+			static Drawing.Interface CreateDrawing(EmitterTypeConst type)
+			{
+				switch(type)
+				{
+				case EmitterTypeConst.EmitterTypeConst_Quad:			return new Drawing.Quad();
+				case EmitterTypeConst.EmitterTypeConst_Particle:		return new Drawing.Particle();
+				case EmitterTypeConst.EmitterTypeConst_SimpleParticle:	return new Drawing.SimpleParticle();
+				case EmitterTypeConst.EmitterTypeConst_MassParticle:	return new Drawing.MassParticle();
+				case EmitterTypeConst.EmitterTypeConst_Model:			return new Drawing.Model();
+				case EmitterTypeConst.EmitterTypeConst_Stripe:			return new Drawing.Stripe();
+				default:
+					MathUtil.ML_ASSERT(false);
+					return null;
+				}
+			}
+
+			// 作られた頂点を破棄する（次の頂点作成まで何も描かない）
+			public void Reset(ResetInfo reset_info)
+			{
+				foreach(VertexBufferContext vtx_ctx in vtx_buf_ctx_)
+				{
+					foreach(VertexBuffer buffer in vtx_ctx.vertex_buffer_array_)
+					{
+						buffer.SetChildCount(0);
+						buffer.SetPushCount(0);
+						buffer.DecideSize();
+						buffer.Asign(-1);
+					}
+				}
+			}
+
+			// 頂点作成開始　今回の子供数からエミッタ毎の頂点領域を決めて確保する
+			public void BeginVertexBuffer(DrawInfo draw_info,int vertex_index)
+			{
+				VertexBufferContext vtx_ctx = vtx_buf_ctx_[vertex_index];
+
+				int total_size = 0;
+				for(int i = 0;i < vertex_buffer_array_size_;i++)
+				{
+					VertexBuffer buffer = vtx_ctx.vertex_buffer_array_[i];
+					buffer.SetChildCount(root_.ChildCount(i));
+					buffer.SetPushCount(root_.PushCount(i));
+					buffer.DecideSize();
+					total_size += buffer.Size();
+				}
+
+				vtx_ctx.memory_info_.Set(total_size,vtx_ctx.max_vertex_size_,vtx_ctx.vtx_handle_);
+				int head = VertexManager.instance().Alloc(vtx_ctx.memory_info_);	// 確保出来なかったら -1
+				vtx_ctx.vtx_handle_ = vtx_ctx.memory_info_.Handle();
+				VertexManager.instance().BeginMakeVertex(draw_info,vtx_ctx.memory_info_);
+
+				foreach(VertexBuffer buffer in vtx_ctx.vertex_buffer_array_)
+				{
+					buffer.Asign(head);
+					if(head != -1)
+						head += buffer.Size();
+				}
+			}
+
+			// 頂点作成終了
+			public void EndVertexBuffer(DrawInfo draw_info,int vertex_index)
+			{
+				VertexManager.instance().EndMakeVertex(draw_info,vtx_buf_ctx_[vertex_index].memory_info_);
+			}
+
+			// プリミティブの描画（Zソートなし）　エミッタの並び（優先度順）に描く
+			public void Draw(DrawInfo draw_info,int vertex_index)
+			{
+				VertexBufferContext vtx_ctx = vtx_buf_ctx_[vertex_index];
+
+				ctx.SetHandle(vtx_ctx.vtx_handle_);	// ハンドル指定
+
+				for(int emitter_index = 0;emitter_index < vertex_buffer_array_size_;emitter_index++)
+				{
+					VertexBuffer buffer = vtx_ctx.vertex_buffer_array_[emitter_index];
+					Drawing.Interface emitter_buffer = buffer.EmitterBuffer();
+					if(buffer.ChildCount() == 0
+						|| buffer.TopBuffer() == -1
+						|| emitter_buffer.Visibility() == false)
+						continue;
+
+					ctx.SetOffset(buffer.TopBuffer() - vtx_ctx.vertex_buffer_array_[0].TopBuffer());	// オフセット指定
+					fileformat.BinaryFormat.Base emitter_res = buffer.EmitterResource();
+
+					emitter_buffer.Begin(draw_info);
+
+					NodeVertexInfo(emitter_index,t_vertexinfo,vertex_index);
+
+					// シェーダー情報
+					t_shaderinfo.Set(emitter_res.node_header,emitter_res,root_.ColorScale(),root_.OffsetPosition());
+
+					// バッファ情報
+					ctx.SetBuffer(buffer.TopBuffer(),buffer.TopBuffer());
+
+					emitter_buffer.End(draw_info,t_shaderinfo,ctx,buffer.ChildCount(),buffer.PushCount());
+				}
+			}
+
+			// エミッタの描画オブジェクト
+			public Drawing.Interface EmitterBuffer(int emitter_index,int vertex_index)
+			{
+				MathUtil.ML_ASSERT(emitter_index < vertex_buffer_array_size_);
+				return vtx_buf_ctx_[vertex_index].vertex_buffer_array_[emitter_index].EmitterBuffer();
+			}
 
 			// プリミティブの描画
 			public void Draw(DrawInfo draw_info,int vertex_index,PrimZPList list) 
@@ -429,6 +572,17 @@ namespace Fenvarex
 			public void Dispose()	// 事後処理
 			{
 				Finalize_();
+
+				// 作ったステートを破棄する
+				foreach(RasterizerState state in m_listRasterizerState) state.Dispose();
+				foreach(BlendState state in m_listBlendState) state.Dispose();
+				foreach(DepthStencilState state in m_listDepthStencilState) state.Dispose();
+				foreach(SamplerState state in m_listSamplerState) state.Dispose();
+				foreach(SamplerState state in m_SamplerStates) state.Dispose();
+				m_listRasterizerState.Clear();
+				m_listBlendState.Clear();
+				m_listDepthStencilState.Clear();
+				m_listSamplerState.Clear();
 
 				instance_ = null;
 			}

@@ -119,7 +119,7 @@ namespace Fenvarex
 						world_view_proj_tex.mul_restrict(world_view_proj, scale_translate);
 						shader.SetVertexMatrixParam(device_, MatrixParamType.MatrixParamTypeConst_world_view_proj_tex, world_view_proj_tex);
 
-						MathUtil.matrix44 proj_inv = projection_matrix_;
+						MathUtil.matrix44 proj_inv = new MathUtil.matrix44(projection_matrix_);
 						proj_inv.inverse();
 						shader.SetPixelMatrixParam(device_, MatrixParamType.MatrixParamTypeConst_inverse_proj, proj_inv);
 					}
