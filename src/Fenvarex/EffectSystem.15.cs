@@ -501,6 +501,7 @@ namespace Fenvarex
 			{
 				MathUtil.ML_ASSERT(stage >= 0);
 				device.Textures[stage] = texture;
+				if (stage < texture_param_.Length && texture_param_[stage] != null) texture_param_[stage].SetValue(texture);	// Apply がサンプラーを上書きするため
 			}
 			public void SetDepthTexture(Microsoft.Xna.Framework.Graphics.GraphicsDevice device,Microsoft.Xna.Framework.Graphics.Texture2D texture)
 			{

@@ -99,8 +99,11 @@ namespace Fenvarex
 				ApplyCore(shader_.simpleparticle_, ApplyType.ApplyTypeConst_SimpleParticle);
 			}
 
+			Shader last_shader_ = null;
 			void ApplyCore(Shader shader, ApplyType apply_type)
 			{
+				// MonoGame のエフェクトはパラメータを個別に持つので、切り替え時は全て設定し直す
+				if (shader != last_shader_) { EnableParamChange(Register.All); last_shader_ = shader; }
 				// Texture Set
 				for (int i = 0; i < texture_.Length; i++)
 				{

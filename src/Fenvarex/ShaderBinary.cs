@@ -197,9 +197,12 @@ namespace Fenvarex
 				w.Write((byte)(texture ? 3 : 0)); w.Write((byte)(texture ? 7 : 3)); w.Write(param_names_[i]); w.Write(""); w.Write(0);
 				w.Write((byte)(texture ? 0 : 1)); w.Write((byte)(texture ? 0 : 1));
 				w.Write(param_counts_[i]);
+				// 既定値: 行列は単位行列、DiffuseColor / ColorScale は白、他は 0
+				bool one = param_names_[i] == "DiffuseColor" || param_names_[i] == "ColorScale";
 				for (int e = 0; e < param_counts_[i]; e++)
 				{
-					w.Write((byte)0); w.Write((byte)3); w.Write(""); w.Write(""); w.Write(0); w.Write((byte)1); w.Write((byte)1); w.Write(0); w.Write(0); w.Write(0f);
+					w.Write((byte)0); w.Write((byte)3); w.Write(""); w.Write(""); w.Write(0); w.Write((byte)1); w.Write((byte)1); w.Write(0); w.Write(0);
+					w.Write(one || (param_counts_[i] == 16 && e % 5 == 0) ? 1f : 0f);
 				}
 				w.Write(0);
 			}
