@@ -9,7 +9,7 @@ namespace Fenvarex.Tests
 {
 	/// Writes .bmb effect files in the layout fileformat.BinaryFormat.Initialize reads (little-endian).
 	/// A test builds a tree of Nodes and sets only the fields it needs, by field name; every other field
-	/// is 0 / empty (Basic_Meta_NodeType_ defaults to the node's type).
+	/// is 0 / empty (Basic_Meta_NodeType_ and Basic_Basic_EmitterType_ default to the node's type).
 	/// Values: int/enum/bool for ":i"/":b", float for ":f", string for ":s", MathUtil.color_rgba /
 	/// MathUtil.vector3d / float[4] for ":c"/":v", Key[] for curves (":F" float, ":V" vector, ":C" colour),
 	/// Patterns for ":t" texture patterns. ":b1" is a one-byte bool, "+2" two pad bytes.
@@ -187,6 +187,7 @@ namespace Fenvarex.Tests
 				{
 					object v = null;
 					if (name != null && !n.Values.TryGetValue(name, out v) && !(defaults?.TryGetValue(name, out v) ?? false) && name == "Basic_Meta_NodeType_") v = n.Type;
+					if (v == null && name == "Basic_Basic_EmitterType_") v = (int)n.Type - (int)NodeType.NodeTypeConst_EmitterQuad;	// the file's emitter type follows the node type
 					switch (kind)
 					{
 						case "2": s.Write(new byte[2]); break;

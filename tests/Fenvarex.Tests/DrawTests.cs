@@ -1,0 +1,162 @@
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Xunit;
+using static Fenvarex.EffectSystem;
+
+namespace Fenvarex.Tests
+{
+	[Collection("gpu")]
+	public partial class DrawTests
+	{
+		const int Size = 32;
+		readonly Gpu gpu;
+		public DrawTests(Gpu gpu) { this.gpu = gpu; }
+
+		/// a visible emitter of `type` whose one particle (or, for a stripe, trail along Y) has the colour and size at the origin
+		static BmbWriter.Node Emitter(NodeTypeConst type, MathUtil.color_rgba colour, float size = 2f, float z = 0f)
+		{
+			var n = new BmbWriter.Node(type) { ["Basic_Meta_Display_"] = true, ["Basic_Basic_Life_"] = 100, ["Blend_Basic_Alpha_"] = 1f,
+				["Generate_Constant_GenerateCount_"] = 1, ["Generate_Constant_GenerateTime_"] = 1, ["Generate_Constant_RepeatTime_"] = 1,
+				["Translate_Value_Initial_"] = new MathUtil.vector3d(0, 0, z, 0) };
+			var scale = new MathUtil.vector3d(size, size, size, 0);
+			switch (type)
+			{
+				case NodeTypeConst.NodeTypeConst_EmitterQuad:
+					foreach (var c in new[] { "LeftTop", "RightTop", "LeftBottom", "RightBottom" }) n[$"Color_Vertex{c}_Value_"] = colour;
+					n["Scale_Value_Initial_"] = scale;
+					n["Deformation_Size_Value_"] = new MathUtil.vector3d(1, 1, 0, 0);
+					break;
+				case NodeTypeConst.NodeTypeConst_EmitterStripe:   // one point a frame, rising from y=-3 at one unit a frame
+					n["Color_VertexLeftTop_Value_"] = n["Color_VertexRightTop_Value_"] = colour;
+					n["Scale_Value_Initial_"] = scale;
+					n["Generate_Constant_GenerateCount_"] = n["Generate_Constant_GenerateTime_"] = 6;
+					n["Translate_Basic_TranslateType_"] = TranslateTypeConst.TranslateTypeConst_NewtonDynamics;
+					n["Translate_Value_Initial_"] = new MathUtil.vector3d(0, -3, z, 0);
+					n["Translate_Speed_Initial_"] = new MathUtil.vector3d(0, 1, 0, 0);
+					break;
+				case NodeTypeConst.NodeTypeConst_EmitterSimpleParticle:
+					n["Color_Center_Value_"] = colour;
+					n["Scale_Value_InitialX_"] = size;
+					break;
+				default:
+					n["Color_Center_Value_"] = colour;
+					n["Scale_Value_Initial_"] = scale;
+					break;
+			}
+			return n;
+		}
+
+		/// loads the file, updates a few frames and draws it into a render target cleared to `clear`; returns the pixels
+		Color[] Render(Color clear, bool zSort, Hash textures, params BmbWriter.Node[] emitters)
+		{
+			var root = new BmbWriter.Node();
+			root.Children.AddRange(emitters);
+			var bytes = BmbWriter.Write(root, zSort: zSort);
+			return gpu.Run(() =>
+			{
+				var device = gpu.Device;
+				SystemImpl.instance().Initialize();
+				ResourceManager.instance().RegisterHash(new HashInterface[] { textures ?? new Hash(), new Hash(), new Hash() });
+				var sv = new SequentialVertex();
+				sv.Initialize(device, 1 << 20, 2);
+				VertexManager.instance().RegisterManager(sv);
+				RenderStateManager.instance().Initialize(new RenderStateInitializeInfo(device));
+				var effect = SystemImpl.instance().CreateEffect(fileformat.BinaryFormat.Initialize(bytes));
+				var view = Matrix.CreateLookAt(new Vector3(0, 0, 10), Vector3.Zero, Vector3.Up);
+				var inv = Matrix.Invert(view);
+				var proj = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, 1, 1, 100);
+				var info = new DrawInfo(ref inv, ref view, ref proj);
+				var renderer = new RendererInfo();
+				renderer.SetDevice(device);
+				info.SetRenderer(renderer);
+				using var target = new RenderTarget2D(device, Size, Size, false, SurfaceFormat.Color, DepthFormat.Depth24);
+				device.SetRenderTarget(target);
+				device.Clear(clear);
+				for (int i = 0; i < 6; i++) effect.Update(new UpdateInfo());
+				effect.MakeVertex(info);
+				effect.Draw(info);
+				System.Console.WriteLine($"DBG blend {device.BlendState.ColorSourceBlend} {device.BlendState.ColorDestinationBlend}");
+				device.SetRenderTarget(null);
+				var pixels = new Color[Size * Size];
+				target.GetData(pixels);
+				return pixels;
+			});
+		}
+
+		static Color Centre(Color[] p) => p[Size / 2 * Size + Size / 2];
+		static Color Corner(Color[] p) => p[0];
+
+		static readonly MathUtil.color_rgba Orange = new MathUtil.color_rgba(1f, 0.5f, 0.25f, 1f);
+		static readonly Color OrangePixel = new Color(255, 128, 64, 255);
+
+		[Fact]
+		public void QuadColoursItsPixelsInTheFilesColour()
+		{
+			var px = Render(Color.Black, false, null, Emitter(NodeTypeConst.NodeTypeConst_EmitterQuad, Orange));
+
+			Assert.Equal(OrangePixel, Centre(px));
+			Assert.Equal(Color.Black, Corner(px));
+		}
+
+		[Fact]
+		public void ParticleSimpleParticleAndStripePutTheirPixelsOnScreen()
+		{
+			foreach (var type in new[] { NodeTypeConst.NodeTypeConst_EmitterParticle, NodeTypeConst.NodeTypeConst_EmitterSimpleParticle, NodeTypeConst.NodeTypeConst_EmitterStripe })
+			{
+				var px = Render(Color.Black, false, null, Emitter(type, Orange));
+
+				Assert.True(OrangePixel == Centre(px), $"{type}: {Centre(px)}");
+				Assert.True(Color.Black == Corner(px), $"{type}: {Corner(px)}");
+			}
+		}
+
+		[Fact]
+		public void AdditiveAndAlphaBlendingMixWithTheBackgroundDifferently()
+		{
+			var background = new Color(0, 0, 200);
+			Color Blended(BlendTypeConst blend)
+			{
+				var quad = Emitter(NodeTypeConst.NodeTypeConst_EmitterQuad, new MathUtil.color_rgba(1f, 0f, 0f, 1f));
+				quad["Blend_Basic_BlendType_"] = blend;
+				quad["Blend_Basic_Alpha_"] = 0.5f;
+				return Centre(Render(background, false, null, quad));
+			}
+
+			var add = Blended(BlendTypeConst.BlendTypeConst_Add);        // src + dst
+			var alpha = Blended(BlendTypeConst.BlendTypeConst_Semitrans); // src * a + dst * (1 - a)
+
+			Assert.Equal((255, 0, 200), (add.R, add.G, add.B));
+			Assert.Equal((128, 0, 100), (alpha.R, alpha.G, alpha.B));
+		}
+
+		[Fact]
+		public void TextureRegisteredByNameIsSampled()
+		{
+			var quad = Emitter(NodeTypeConst.NodeTypeConst_EmitterQuad, new MathUtil.color_rgba(1f, 1f, 1f, 1f));
+			quad["Texture_Layer1_PictureName_"] = "spark";
+			var textures = new Hash();
+			gpu.Run(() =>
+			{
+				var tex = new Texture2D(gpu.Device, 2, 2);
+				tex.SetData(new[] { OrangePixel, OrangePixel, OrangePixel, OrangePixel });
+				textures.Add("spark", tex);
+			});
+
+			var px = Render(Color.Black, false, textures, quad);
+
+			Assert.Equal(OrangePixel, Centre(px));
+			Assert.Equal(Color.Black, Corner(px));
+		}
+
+		[Fact]
+		public void WholeEffectZSortDrawsTheNearerEmitterOnTop()
+		{
+			var near = Emitter(NodeTypeConst.NodeTypeConst_EmitterQuad, new MathUtil.color_rgba(0f, 1f, 0f, 1f), z: 2f);
+			var far = Emitter(NodeTypeConst.NodeTypeConst_EmitterQuad, new MathUtil.color_rgba(1f, 0f, 0f, 1f), z: -2f);
+
+			Assert.Equal(Color.Red, Centre(Render(Color.Black, false, null, near, far)));   // file order: far drawn last
+			Assert.Equal(Color.Lime, Centre(Render(Color.Black, true, null, near, far)));
+		}
+	}
+}
