@@ -41,7 +41,7 @@ public partial class EffectSystem
             {
                 public int Compare(ResEmitterInfo x, ResEmitterInfo y)
                 {
-                    return x.priority_ < y.priority_ ? -1 : 1;
+                    return x.priority_.CompareTo(y.priority_);
                 }
             }
 

@@ -18,7 +18,7 @@ namespace Fenvarex.Tests
 		public ContentTests(Gpu gpu)
 		{
 			this.gpu = gpu;
-			gpu.Run(() => gpu.Game.Content.RootDirectory = Path.GetRelativePath(AppContext.BaseDirectory, dir));
+			gpu.Run(() => gpu.Game.Content.RootDirectory = dir);
 		}
 
 		public void Dispose() { Directory.Delete(dir, true); }
@@ -40,11 +40,11 @@ namespace Fenvarex.Tests
 		{
 			var root = new BmbWriter.Node { ["Basic_Meta_Name_"] = "xnb project",
 				Children = { new BmbWriter.Node(NodeTypeConst.NodeTypeConst_EmitterQuad) { ["Basic_Meta_Name_"] = "quad", ["Generate_Constant_GenerateCount_"] = 5 } } };
-			WriteXnb("effect", typeof(BmbContentReader), BmbWriter.Write(root, rootLife: 42));
+			WriteXnb("content_effect", typeof(BmbContentReader), BmbWriter.Write(root, rootLife: 42));
 
 			var res = gpu.Run(() =>
 			{
-				var bmsln = gpu.Game.Content.Load<RefBmsln>("effect");
+				var bmsln = gpu.Game.Content.Load<RefBmsln>("content_effect");
 				bmsln.Initialize(gpu.Device);
 				return bmsln.Image();
 			});
@@ -59,11 +59,11 @@ namespace Fenvarex.Tests
 		public void ModelLoadsThroughContentManager()
 		{
 			var tri = new[] { new Vector3(0, 0, 0), new Vector3(3, 0, 0), new Vector3(0, 4, 0) };
-			WriteXnb("model", typeof(M3RContentReader), M3rWriter.Write(tri));
+			WriteXnb("content_model", typeof(M3RContentReader), M3rWriter.Write(tri));
 
 			var buffer = gpu.Run(() =>
 			{
-				var model = gpu.Game.Content.Load<BmModel>("model");
+				var model = gpu.Game.Content.Load<BmModel>("content_model");
 				model.Initialize(gpu.Device);
 				return model.GetModelBuffer(0);
 			});

@@ -7,19 +7,19 @@ using static Fenvarex.EffectSystem;
 namespace Fenvarex.Tests
 {
 	[Collection("gpu")]
-	public partial class DrawTests
+	public class DrawTests
 	{
 		const int Size = 32;
 		readonly Gpu gpu;
 		public DrawTests(Gpu gpu) { this.gpu = gpu; }
 
-		/// a visible emitter of `type` whose one particle (or, for a stripe, trail along Y) has the colour and size at the origin
-		static BmbWriter.Node Emitter(NodeTypeConst type, MathUtil.color_rgba colour, float size = 2f, float z = 0f)
+		/// a visible emitter of `type` whose one particle (for a stripe, a trail along Y) of size 2 and the colour sits at (0, 0, z)
+		static BmbWriter.Node Emitter(NodeTypeConst type, MathUtil.color_rgba colour, float z = 0f)
 		{
 			var n = new BmbWriter.Node(type) { ["Basic_Meta_Display_"] = true, ["Basic_Basic_Life_"] = 100, ["Blend_Basic_Alpha_"] = 1f,
 				["Generate_Constant_GenerateCount_"] = 1, ["Generate_Constant_GenerateTime_"] = 1, ["Generate_Constant_RepeatTime_"] = 1,
 				["Translate_Value_Initial_"] = new MathUtil.vector3d(0, 0, z, 0) };
-			var scale = new MathUtil.vector3d(size, size, size, 0);
+			var scale = new MathUtil.vector3d(2, 2, 2, 0);
 			switch (type)
 			{
 				case NodeTypeConst.NodeTypeConst_EmitterQuad:
@@ -37,7 +37,7 @@ namespace Fenvarex.Tests
 					break;
 				case NodeTypeConst.NodeTypeConst_EmitterSimpleParticle:
 					n["Color_Center_Value_"] = colour;
-					n["Scale_Value_InitialX_"] = size;
+					n["Scale_Value_InitialX_"] = 2f;
 					break;
 				default:
 					n["Color_Center_Value_"] = colour;
@@ -52,7 +52,7 @@ namespace Fenvarex.Tests
 		{
 			var root = new BmbWriter.Node();
 			root.Children.AddRange(emitters);
-			var bytes = BmbWriter.Write(root, zSort: zSort);
+			var bytes = BmbWriter.Write(root, zSort: zSort, version1_5: true);
 			return gpu.Run(() =>
 			{
 				var device = gpu.Device;
@@ -76,7 +76,6 @@ namespace Fenvarex.Tests
 				for (int i = 0; i < 6; i++) effect.Update(new UpdateInfo());
 				effect.MakeVertex(info);
 				effect.Draw(info);
-				System.Console.WriteLine($"DBG blend {device.BlendState.ColorSourceBlend} {device.BlendState.ColorDestinationBlend}");
 				device.SetRenderTarget(null);
 				var pixels = new Color[Size * Size];
 				target.GetData(pixels);
@@ -131,22 +130,33 @@ namespace Fenvarex.Tests
 		}
 
 		[Fact]
-		public void TextureRegisteredByNameIsSampled()
+		public void TexturesRegisteredByNameAreSampledAndCombinedByTheDrawType()
 		{
-			var quad = Emitter(NodeTypeConst.NodeTypeConst_EmitterQuad, new MathUtil.color_rgba(1f, 1f, 1f, 1f));
-			quad["Texture_Layer1_PictureName_"] = "spark";
 			var textures = new Hash();
 			gpu.Run(() =>
 			{
-				var tex = new Texture2D(gpu.Device, 2, 2);
-				tex.SetData(new[] { OrangePixel, OrangePixel, OrangePixel, OrangePixel });
-				textures.Add("spark", tex);
+				foreach (var (name, c) in new[] { ("orange", OrangePixel), ("red", Color.Red), ("green", Color.Lime) })
+				{
+					var tex = new Texture2D(gpu.Device, 2, 2);
+					tex.SetData(new[] { c, c, c, c });
+					textures.Add(name, tex);
+				}
 			});
+			BmbWriter.Node Textured(string layer1, string layer2, TextureDrawTypeConst drawType)
+			{
+				var quad = Emitter(NodeTypeConst.NodeTypeConst_EmitterQuad, new MathUtil.color_rgba(1f, 1f, 1f, 1f));
+				quad["Texture_Layer1_PictureName_"] = layer1;
+				quad["Texture_Layer2_PictureName_"] = layer2;
+				quad["Texture_Basic_TextureDrawType_"] = drawType;
+				return quad;
+			}
 
-			var px = Render(Color.Black, false, textures, quad);
+			var one = Render(Color.Black, false, textures, Textured("orange", "", TextureDrawTypeConst.TextureDrawTypeConst_Basic));
+			var two = Render(Color.Black, false, textures, Textured("red", "green", TextureDrawTypeConst.TextureDrawTypeConst_Add));   // layer1 + layer2
 
-			Assert.Equal(OrangePixel, Centre(px));
-			Assert.Equal(Color.Black, Corner(px));
+			Assert.Equal(OrangePixel, Centre(one));
+			Assert.Equal(Color.Black, Corner(one));
+			Assert.Equal(Color.Yellow, Centre(two));
 		}
 
 		[Fact]

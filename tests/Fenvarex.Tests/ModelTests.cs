@@ -64,6 +64,15 @@ namespace Fenvarex.Tests
 			return pixels;
 		}
 
+		/// a model file with the given triangles, loaded and initialised as a game does
+		public static BmModel Model(GraphicsDevice device, string name, params Vector3[] positions)
+		{
+			var model = new BmModel(name);
+			model.Load(new MemoryStream(M3rWriter.Write(positions)));
+			model.Initialize(device);
+			return model;
+		}
+
 		/// the world (x, y) at the centre of pixel i
 		public static Vector2 At(int i, float extent) =>
 			new Vector2(((i % Size) + 0.5f) / Size * 2 - 1, 1 - ((i / Size) + 0.5f) / Size * 2) * extent;
@@ -89,13 +98,7 @@ namespace Fenvarex.Tests
 		[Fact]
 		public void ModelFileLoadsVerticesIndicesAndTriangleAreaSums()
 		{
-			var buffer = gpu.Run(() =>
-			{
-				var model = new BmModel("m");
-				model.Load(new MemoryStream(M3rWriter.Write(TwoTriangles)));
-				model.Initialize(gpu.Device);
-				return model.GetModelBuffer(0);
-			});
+			var buffer = gpu.Run(() => Scene.Model(gpu.Device, "m", TwoTriangles).GetModelBuffer(0));
 
 			Assert.Equal(TwoTriangles.Length, buffer.GetVertexCount());
 			Assert.Equal(Enumerable.Range(0, TwoTriangles.Length).Select(i => (ushort)i), buffer.GetIndexArray());
@@ -107,43 +110,42 @@ namespace Fenvarex.Tests
 		[Fact]
 		public void ModelEmitterDrawsTheRegisteredModel()
 		{
-			// one triangle in the upper right quadrant; the view spans [-8, 8]²
+			// one triangle, drawn moved by (-4, -4): (-2, -2) (3, -2) (-2, 3); the view spans [-8, 8]²
 			var tri = new[] { new Vector3(2, 2, 0), new Vector3(7, 2, 0), new Vector3(2, 7, 0) };
 			var emitter = Scene.Emitter(NodeTypeConst.NodeTypeConst_EmitterModel, 1);
-			emitter["Basic_Basic_EmitterType_"] = EmitterTypeConst.EmitterTypeConst_Model;
 			emitter["Model_Basic_ModelName_"] = "tri";
 			emitter["Scale_Value_Initial_"] = new MathUtil.vector3d(1, 1, 1, 1);
-			emitter["Color_Center_Value_"] = new MathUtil.color_rgba(1, 1, 1, 1);
+			emitter["Color_Center_Value_"] = new MathUtil.color_rgba(1, 0.5f, 0.25f, 1);
+			emitter["Translate_Value_Initial_"] = new MathUtil.vector3d(-4, -4, 0, 0);
 			emitter["Detail_Basic_ModelType_"] = ModelTypeConst.ModelTypeConst_Standard;
 			var root = new BmbWriter.Node { Children = { emitter } };
 			var bytes = BmbWriter.Write(root, models: new[] { ("tri", "tri.m3r") });
 
 			var px = gpu.Run(() =>
 			{
-				var model = new BmModel("tri");
-				model.Load(new MemoryStream(M3rWriter.Write(tri)));
-				model.Initialize(gpu.Device);
 				Scene.Setup(gpu.Device);
-				ResourceManager.instance().RegisterModel("tri", model);
+				ResourceManager.instance().RegisterModel("tri", Scene.Model(gpu.Device, "tri", tri));
 				return Scene.Render(gpu.Device, SystemImpl.instance().CreateEffect(fileformat.BinaryFormat.Initialize(bytes)), 3, 8);
 			});
 
-			bool Inside(Vector2 p) => p.X > 2 && p.Y > 2 && p.X + p.Y < 9;
+			// lit: the triangle in the emitter's colour (model vertices are white), to within half a pixel
 			var lit = Enumerable.Range(0, px.Length).Where(i => px[i] != Color.Black).ToList();
-			Assert.NotEmpty(lit);
-			Assert.True(lit.Count(i => Inside(Scene.At(i, 8))) > 10);
-			Assert.True(lit.All(i => { var p = Scene.At(i, 8); return p.X > 1.5f && p.Y > 1.5f && p.X + p.Y < 9.5f; }));
+			Assert.True(lit.Count > 20);
+			Assert.All(lit, i => Assert.Equal(new Color(255, 128, 64, 255), px[i]));
+			Assert.All(lit.Select(i => Scene.At(i, 8)), p => Assert.True(p.X > -2.5f && p.Y > -2.5f && p.X + p.Y < 1.5f, p.ToString()));
 		}
+
 		[Fact]
 		public void ModelGenerateShapePlacesParticlesOnTheModelsTriangles()
 		{
 			// two triangles far from the origin, in opposite quadrants; small quads generated with the model as the generate shape
-			var tris = new[] { new Vector3(3, 3, 0), new Vector3(7, 3, 0), new Vector3(3, 7, 0), new Vector3(-3, -3, 0), new Vector3(-3, -7, 0), new Vector3(-7, -3, 0) };
+			// (scaled by GenerateShape_Area_Scale 2: (3, 3) (7, 3) (3, 7) and (-3, -3) (-3, -7) (-7, -3))
+			var tris = new[] { new Vector3(1.5f, 1.5f, 0), new Vector3(3.5f, 1.5f, 0), new Vector3(1.5f, 3.5f, 0), new Vector3(-1.5f, -1.5f, 0), new Vector3(-1.5f, -3.5f, 0), new Vector3(-3.5f, -1.5f, 0) };
 			var white = new MathUtil.color_rgba(1, 1, 1, 1);
 			var quad = Scene.Emitter(NodeTypeConst.NodeTypeConst_EmitterQuad, 40);
 			quad["GenerateShape_Basic_GenerateShapeType_"] = GenerateShapeTypeConst.GenerateShapeTypeConst_Model;
 			quad["GenerateShape_Basic_ModelName_"] = "tris";
-			quad["GenerateShape_Area_Scale_"] = new MathUtil.vector3d(1, 1, 1, 1);
+			quad["GenerateShape_Area_Scale_"] = new MathUtil.vector3d(2, 2, 2, 1);
 			quad["Scale_Value_Initial_"] = new MathUtil.vector3d(0.3f, 0.3f, 0.3f, 1);   // 0.6 wide: a pixel is 0.5
 			quad["Deformation_Size_Value_"] = new MathUtil.vector3d(1, 1, 0, 0);
 			foreach (var c in new[] { "LeftTop", "RightTop", "LeftBottom", "RightBottom" }) quad[$"Color_Vertex{c}_Value_"] = white;
@@ -151,15 +153,12 @@ namespace Fenvarex.Tests
 
 			var px = gpu.Run(() =>
 			{
-				var model = new BmModel("tris");
-				model.Load(new MemoryStream(M3rWriter.Write(tris)));
-				model.Initialize(gpu.Device);
 				Scene.Setup(gpu.Device);
-				ResourceManager.instance().RegisterModel("tris", model);
+				ResourceManager.instance().RegisterModel("tris", Scene.Model(gpu.Device, "tris", tris));
 				return Scene.Render(gpu.Device, SystemImpl.instance().CreateEffect(fileformat.BinaryFormat.Initialize(bytes)), 3, 8);
 			});
 
-			// within half a quad of a triangle: |x|, |y| > 2.7 and |x + y| < 10.45 on one side
+			// lit pixels lie within half a quad (0.3) of a triangle, and both triangles got particles
 			var lit = Enumerable.Range(0, px.Length).Where(i => px[i] != Color.Black).Select(i => Scene.At(i, 8)).ToList();
 			Assert.All(lit, p => Assert.True(Math.Abs(p.X) > 2.6f && Math.Abs(p.Y) > 2.6f && Math.Abs(p.X + p.Y) < 10.5f && p.X * p.Y > 0, p.ToString()));
 			Assert.Contains(lit, p => p.X > 0);
