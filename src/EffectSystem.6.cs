@@ -7,6 +7,7 @@ public partial class EffectSystem
     {
       int repeat_count_ = 0;
       float repeat_frame_offset_ = 0.0f;
+      float previous_rate_ = 0.0f;     // 前回の更新を終えたときのライフ率
 
       public ChildGenerateTimingTiming()
       {

@@ -222,8 +222,8 @@ public partial class EffectSystem
             case KeyframeTypeConst.KeyframeTypeConst_Spline:
                 dst_array[index] = MathUtil.hermite(rate, src_left_array[index], src_right_array[index], left_info_array[index].slope_l_, right_info_array[index].slope_r_);
                 break;
-            case KeyframeTypeConst.KeyframeTypeConst_BreakSpline:
-                dst_array[index] = MathUtil.hermite(rate, src_left_array[index], src_right_array[index], left_info_array[index].slope_l_, right_info_array[index].slope_r_);
+            case KeyframeTypeConst.KeyframeTypeConst_BreakSpline:   // 左キーの右（出）側と右キーの左（入）側の傾き
+                dst_array[index] = MathUtil.hermite(rate, src_left_array[index], src_right_array[index], left_info_array[index].slope_r_, right_info_array[index].slope_l_);
                 break;
             case KeyframeTypeConst.KeyframeTypeConst_Bezier:
                 dst_array[index] = MathUtil.bezier(rate, src_left_array[index], left_info_array[index].slope_r_, right_info_array[index].slope_l_, src_right_array[index]);
@@ -249,8 +249,8 @@ public partial class EffectSystem
             case KeyframeTypeConst.KeyframeTypeConst_Spline:
                 dst_array = MathUtil.hermite(rate, src_left_array, src_right_array, left_info_array[index].slope_l_, right_info_array[index].slope_r_);
                 break;
-            case KeyframeTypeConst.KeyframeTypeConst_BreakSpline:
-                dst_array = MathUtil.hermite(rate, src_left_array, src_right_array, left_info_array[index].slope_l_, right_info_array[index].slope_r_);
+            case KeyframeTypeConst.KeyframeTypeConst_BreakSpline:   // 左キーの右（出）側と右キーの左（入）側の傾き
+                dst_array = MathUtil.hermite(rate, src_left_array, src_right_array, left_info_array[index].slope_r_, right_info_array[index].slope_l_);
                 break;
             case KeyframeTypeConst.KeyframeTypeConst_Bezier:
                 dst_array = MathUtil.bezier(rate, src_left_array, left_info_array[index].slope_r_, right_info_array[index].slope_l_, src_right_array);
@@ -286,8 +286,8 @@ public partial class EffectSystem
                 return MathUtil.lerp(rate, src_left_array, src_right_array);
             case KeyframeTypeConst.KeyframeTypeConst_Spline:
                 return MathUtil.hermite(rate, src_left_array, src_right_array, left_info_array.slope_l_, right_info_array.slope_r_);
-            case KeyframeTypeConst.KeyframeTypeConst_BreakSpline:
-                return MathUtil.hermite(rate, src_left_array, src_right_array, left_info_array.slope_l_, right_info_array.slope_r_);
+            case KeyframeTypeConst.KeyframeTypeConst_BreakSpline:   // 左キーの右（出）側と右キーの左（入）側の傾き
+                return MathUtil.hermite(rate, src_left_array, src_right_array, left_info_array.slope_r_, right_info_array.slope_l_);
             case KeyframeTypeConst.KeyframeTypeConst_Bezier:
                 return MathUtil.bezier(rate, src_left_array, left_info_array.slope_r_, right_info_array.slope_l_, src_right_array);
             default:

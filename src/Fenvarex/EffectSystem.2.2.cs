@@ -863,6 +863,7 @@ namespace Fenvarex
                 public void Initialize()
                 {
                     life_.Initialize(RootLife());
+                    flag_ = 0;      // Reset で RequestRetire も解除する
                 }
                 public void Update(UpdateInfo update_info)
                     {	life_.Update(update_info);	}

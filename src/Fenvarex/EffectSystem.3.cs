@@ -15,6 +15,7 @@ namespace Fenvarex
                     if (type == GenerateTypeConst.GenerateTypeConst_Timing)
                     {
                         repeat_frame_offset_ = 0;
+                        previous_rate_ = 0;
                         repeat_count_ = repeat_count;
                         MathUtil.ML_ASSERT(repeat_count_ > 0);
                     }
@@ -63,8 +64,10 @@ namespace Fenvarex
 
                 int new_count = 0;
 
-                float  start = life.LifeRate();
-		        float  end   = start + life.LifeFrameStep() * info.GetUpdateFrame();
+                // この更新で進んだライフ率の区間 [前回の end, 今のライフ率)（最初は 0 から：0 のキーも生成する）
+                float  start = previous_rate_;
+		        float  end   = life.LifeRate();
+                previous_rate_ = end;
 
 		        MathUtil.ML_ASSERT(start <= end);
 

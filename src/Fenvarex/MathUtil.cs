@@ -852,7 +852,7 @@ namespace Fenvarex
 			    public			void				set(float x, float y, float z, float w){ Xyzw.X=x; Xyzw.Y=y; Xyzw.Z=z; Xyzw.W=w; }
 			    public			void				set(vector3d v){ Xyzw = v.Xyzw; }
 			    public			void				set(ref Vector4 v){ Xyzw = v; }
-			    public			vector3d			normalize(){ Xyzw.Normalize(); return this; }
+			    public			vector3d			normalize(){ float w = Xyzw.W; Xyzw.W = 0; Xyzw.Normalize(); Xyzw.W = w; return this; }	// x,y,z only (w is not a direction component)
 			    public			void				cross(ref vector3d ov, vector3d v){ ov.Xyzw = Vector4.Multiply(Xyzw, v.Xyzw); }
 			    public			float				dot(vector3d v){ return Vector4.Dot(Xyzw, v.Xyzw); }
 			    public			float				length(){ return Xyzw.Length(); }
