@@ -26,6 +26,7 @@ namespace Fenvarex.Example
         readonly Hash textures_ = new Hash(), models_ = new Hash(), bmslns_ = new Hash();
         EffectSystem.Effect effect_;
         EffectSystem.DrawInfo draw_info_;
+        EffectSystem.SequentialVertex vertex_;
         readonly EffectSystem.UpdateInfo update_info_ = new EffectSystem.UpdateInfo();
 
         public ExampleGame(string path)
@@ -76,16 +77,16 @@ namespace Fenvarex.Example
         {
             EffectSystem.SystemImpl.instance().Initialize();
             EffectSystem.ResourceManager.instance().RegisterHash(new EffectSystem.HashInterface[] { textures_, models_, bmslns_ });
-            var vertex = new EffectSystem.SequentialVertex();
-            vertex.Initialize(GraphicsDevice, 4 * 1024 * 1024, 2);
-            EffectSystem.VertexManager.instance().RegisterManager(vertex);
+            vertex_ = new EffectSystem.SequentialVertex();
+            vertex_.Initialize(GraphicsDevice, 4 * 1024 * 1024, 2);
+            EffectSystem.VertexManager.instance().RegisterManager(vertex_);
             EffectSystem.RenderStateManager.instance().Initialize(new EffectSystem.RenderStateInitializeInfo(GraphicsDevice));
 
             var bmsln = LoadEffect(path_);
             Register(bmsln, Path.GetDirectoryName(Path.GetFullPath(path_)));
             effect_ = EffectSystem.SystemImpl.instance().CreateEffect(bmsln.Image());
 
-            Matrix view = Matrix.CreateLookAt(new Vector3(0, 60, 220), new Vector3(0, 40, 0), Vector3.Up);
+            Matrix view = Matrix.CreateLookAt(new Vector3(0, 30, 220), new Vector3(0, 10, 0), Vector3.Up);
             Matrix proj = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, GraphicsDevice.Viewport.AspectRatio, 1, 2000);
             Matrix inverse_view = Matrix.Invert(view);
             draw_info_ = new EffectSystem.DrawInfo(ref inverse_view, ref view, ref proj);
@@ -104,6 +105,7 @@ namespace Fenvarex.Example
         protected override void Draw(GameTime gameTime)
         {
             GraphicsDevice.Clear(new Color(16, 16, 32));
+            vertex_.ResetCurrentPointer();   // this frame's vertices start again at the head of the buffer
             effect_.MakeVertex(draw_info_);
             effect_.Draw(draw_info_);
             base.Draw(gameTime);

@@ -20,7 +20,7 @@ public partial class EffectSystem
                                                 name,
                                                 draw_info.Renderer());
 
-            if (tex != null)
+            if (type != TextureAnimationTypeConst.TextureAnimationTypeConst_Nothing && tex != null)
             {
                 ProfileManager.instance().Draw_AddTextureSwitchCount(1);
                 texHandle.SetTexture(tex);

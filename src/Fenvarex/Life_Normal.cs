@@ -27,11 +27,11 @@ namespace Fenvarex
                 /// active開始時間を経過しており，
                 /// かつ終了時間をまだ経過していないパーティクル
                 /// </summary>
-                public bool IsActive() { return 0.0f < age_ && age_ <= lifespan_; }
+                public bool IsActive() { return 0.0f < age_ && (is_infinity_ || age_ <= lifespan_); }
                 /// <summary>
                 /// 終了時間をすぎたパーティクル
                 /// </summary>
-                public bool IsExpired() { return lifespan_ < age_; }
+                public bool IsExpired() { return !is_infinity_ && lifespan_ < age_; }
                 /// <summary>
                 /// 残りライフ率を返す．
                 /// 0<rest_life_rateなので，これが0の場合削除．
@@ -109,16 +109,13 @@ namespace Fenvarex
                 }
                 public void Update(UpdateInfo info)
                 {
-                    if (!is_infinity_)
+                    if (!IsExpired())
                     {
-                        if (!IsExpired())
+                        age_ += info.GetUpdateFrame();
+                        if (IsActive())
                         {
-                            age_ += info.GetUpdateFrame();
-                            if (IsActive())
-                            {
-                                is_first_frame_ = false;
-                                rest_life_rate_ -= rest_life_rate_step_ * info.GetUpdateFrame();
-                            }
+                            is_first_frame_ = false;
+                            if (!is_infinity_) rest_life_rate_ -= rest_life_rate_step_ * info.GetUpdateFrame();   // 無限ライフはライフ率 0 のまま
                         }
                     }
                 }

@@ -148,6 +148,11 @@ namespace Fenvarex.Tests
 				quad["Texture_Layer1_PictureName_"] = layer1;
 				quad["Texture_Layer2_PictureName_"] = layer2;
 				quad["Texture_Basic_TextureDrawType_"] = drawType;
+				for (int l = 1; l <= 2; ++l)	// a plain picture is a 1x1 crop (animation type Nothing means no texture)
+				{
+					quad[$"Texture_Layer{l}_TextureAnimationType_"] = TextureAnimationTypeConst.TextureAnimationTypeConst_Crop;
+					quad[$"Texture_Layer{l}_AnimationSpeed_"] = 1;
+				}
 				return quad;
 			}
 
