@@ -1,4 +1,3 @@
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 namespace Fenvarex;
 
@@ -30,10 +29,7 @@ public partial class EffectSystem
                     for (int i = 0; i < triangle_count; i++)
                     {
                         triangle_additional_size_array_[i] = triangle_size_;
-                        Vector3 p0 = new Vector3(vertex_array[i * 3 + 0].x, vertex_array[i * 3 + 0].y, vertex_array[i * 3 + 0].z);
-                        Vector3 p1 = new Vector3(vertex_array[i * 3 + 1].x, vertex_array[i * 3 + 1].y, vertex_array[i * 3 + 1].z);
-                        Vector3 p2 = new Vector3(vertex_array[i * 3 + 2].x, vertex_array[i * 3 + 2].y, vertex_array[i * 3 + 2].z);
-                        triangle_size_ += Vector3.Cross(p1 - p0, p2 - p0).Length() * 0.5f;
+                        triangle_size_ += MathUtil.triangle_measure(Position(vertex_array[i * 3 + 0]), Position(vertex_array[i * 3 + 1]), Position(vertex_array[i * 3 + 2]));
                     }
 
                     vertex_buffer_ = new VertexBuffer(device, GetDeclaration(VertexDeclarationType.VertexDeclaration_PNCT), vertex_array.Length, BufferUsage.WriteOnly);
@@ -41,6 +37,8 @@ public partial class EffectSystem
                     index_buffer_ = new IndexBuffer(device, IndexElementSize.SixteenBits, index_array.Length, BufferUsage.WriteOnly);
                     index_buffer_.SetData(index_array);
                 }
+
+                static MathUtil.vector3d Position(VertexType v) { return new MathUtil.vector3d(v.x, v.y, v.z, 0); }
 
                 public int GetVertexCount() { return vertex_array_.Length; }
                 public float GetTriangleSize() { return triangle_size_; }

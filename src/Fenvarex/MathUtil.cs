@@ -853,7 +853,7 @@ namespace Fenvarex
 			    public			void				set(vector3d v){ Xyzw = v.Xyzw; }
 			    public			void				set(ref Vector4 v){ Xyzw = v; }
 			    public			vector3d			normalize(){ float w = Xyzw.W; Xyzw.W = 0; Xyzw.Normalize(); Xyzw.W = w; return this; }	// x,y,z only (w is not a direction component)
-			    public			void				cross(ref vector3d ov, vector3d v){ ov.Xyzw = Vector4.Multiply(Xyzw, v.Xyzw); }
+			    public			void				cross(ref vector3d ov, vector3d v){ ov.Xyzw = new Vector4(Vector3.Cross(new Vector3(X, Y, Z), new Vector3(v.X, v.Y, v.Z)), 0); }	// x,y,z の外積
 			    public			float				dot(vector3d v){ return Vector4.Dot(Xyzw, v.Xyzw); }
 			    public			float				length(){ return Xyzw.Length(); }
 			    public			float				length_sq(){ return Xyzw.LengthSquared(); }
