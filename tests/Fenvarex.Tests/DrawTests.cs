@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -48,7 +49,10 @@ namespace Fenvarex.Tests
 		}
 
 		/// loads the file, updates a few frames and draws it into a render target cleared to `clear`; returns the pixels
-		Color[] Render(Color clear, bool zSort, Hash textures, params BmbWriter.Node[] emitters)
+		Color[] Render(Color clear, bool zSort, Hash textures, params BmbWriter.Node[] emitters) => Render(clear, zSort, textures, null, emitters);
+
+		/// the same, with `control` called on the created effect (as a game controls it)
+		Color[] Render(Color clear, bool zSort, Hash textures, Action<EffectSystem.Effect> control, BmbWriter.Node[] emitters)
 		{
 			var root = new BmbWriter.Node();
 			root.Children.AddRange(emitters);
@@ -63,6 +67,7 @@ namespace Fenvarex.Tests
 				VertexManager.instance().RegisterManager(sv);
 				RenderStateManager.instance().Initialize(new RenderStateInitializeInfo(device));
 				var effect = SystemImpl.instance().CreateEffect(fileformat.BinaryFormat.Initialize(bytes));
+				control?.Invoke(effect);
 				var view = Matrix.CreateLookAt(new Vector3(0, 0, 10), Vector3.Zero, Vector3.Up);
 				var inv = Matrix.Invert(view);
 				var proj = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, 1, 1, 100);
@@ -96,6 +101,18 @@ namespace Fenvarex.Tests
 
 			Assert.Equal(OrangePixel, Centre(px));
 			Assert.Equal(Color.Black, Corner(px));
+		}
+
+		[Fact]
+		public void ColorScaleAndOffsetPositionSetOnTheEffectChangeItsPixels()
+		{
+			var quad = Emitter(NodeTypeConst.NodeTypeConst_EmitterQuad, Orange);
+			var scaled = Render(Color.Black, false, null, e => e.SetColorScale(new MathUtil.color_rgba(0.5f, 0.5f, 0.5f, 1f)), new[] { quad });
+			var moved = Render(Color.Black, false, null, e => e.SetOffsetPosition(new MathUtil.vector3d(3, 3, 0, 0)), new[] { quad });
+
+			Assert.Equal(new Color(128, 64, 32, 255), Centre(scaled));
+			Assert.Equal(Color.Black, Centre(moved));
+			Assert.Equal(OrangePixel, moved[4 * Size + 27]);	// (3, 3) at 10 units with a 45° view is 11.6 pixels up and right
 		}
 
 		[Fact]
