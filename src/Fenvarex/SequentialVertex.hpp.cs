@@ -8,9 +8,6 @@ namespace Fenvarex {
 
 			public void Release() {
 				for (int i = 0; i < buffer_switch_count_; i++) {
-					if (buffer_array_[i] != null) {
-						buffer_array_[i].Dispose();
-					}
 					buffer_array_[i] = null;
 					buffer_head_array_[i] = 0;
 				}
@@ -92,39 +89,11 @@ namespace Fenvarex {
 			public void EndMakeVertex(EffectSystem.DrawInfo draw_info, EffectSystem.VertexMemoryInfo vertex_info) {
 			}
 
-			//! ctx の頂点を描画中インスタンスの頂点バッファへ転送する
 			public void PrepareDrawPrimitive(EffectSystem.DrawInfo draw_info, VertexContext ctx) {
-				DynamicVertexBuffer vb = buffer_array_[draw_index_];
-				if (vb == null || vb.VertexDeclaration.VertexStride != ctx.Stride()) {
-					// 頂点形式が変わったら作り直す
-					if (vb != null) {
-						vb.Dispose();
-					}
-					vb = new DynamicVertexBuffer(draw_info.Renderer().Device, Declaration(ctx.Stride()), buffer_size_ / ctx.Stride(), BufferUsage.None);
-					buffer_array_[draw_index_] = vb;
-				}
-				vb.SetData(0, buffer_, ctx.Buffer() / 4, ctx.VertexCount() * ctx.Stride() / 4, sizeof(float), SetDataOptions.Discard);
 			}
 
 			//! 頂点変更、描画してなかったら貯まっているデータを描画する（ここでDrawPrimitiveする）
 			public void DrawPrimitive(EffectSystem.DrawInfo draw_info, EffectSystem.VertexContext ctx) {
-				GraphicsDevice device = draw_info.Renderer().Device;
-				device.SetVertexBuffer(buffer_array_[draw_index_]);
-				device.DrawPrimitives(ctx.PrimType(), 0, ctx.PrimitiveCount(ctx.VertexCount()));
-				device.SetVertexBuffer(null);
-			}
-
-			//! エミッタの頂点形式（位置・色・テクスチャ1or2、法線マップ）を頂点サイズから選ぶ
-			private static VertexDeclaration Declaration(int stride) {
-				switch (stride) {
-					case 44:
-						return EffectSystem.GetDeclaration(VertexDeclarationType.VertexDeclaration_PCTT);
-					case 72:
-						return EffectSystem.GetDeclaration(VertexDeclarationType.VertexDeclaration_Normalmapping);
-					default:
-						MathUtil.ML_ASSERT(stride == 36);
-						return EffectSystem.GetDeclaration(VertexDeclarationType.VertexDeclaration_PCT);
-				}
 			}
 
 			//! 描画を当たってDrawIndex()で呼ばれるインスタンスの変更
