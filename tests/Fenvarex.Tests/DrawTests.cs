@@ -10,7 +10,7 @@ namespace Fenvarex.Tests
 	[Collection("gpu")]
 	public class DrawTests
 	{
-		const int Size = 32;
+		const int Size = Scene.Size;	// the render target Scene.Render draws into
 		readonly Gpu gpu;
 		public DrawTests(Gpu gpu) { this.gpu = gpu; }
 
@@ -59,32 +59,11 @@ namespace Fenvarex.Tests
 			var bytes = BmbWriter.Write(root, zSort: zSort, version1_5: true);
 			return gpu.Run(() =>
 			{
-				var device = gpu.Device;
-				SystemImpl.instance().Initialize();
-				ResourceManager.instance().RegisterHash(new HashInterface[] { textures ?? new Hash(), new Hash(), new Hash() });
-				var sv = new SequentialVertex();
-				sv.Initialize(device, 1 << 20, 2);
-				VertexManager.instance().RegisterManager(sv);
-				RenderStateManager.instance().Initialize(new RenderStateInitializeInfo(device));
+				Scene.Setup(gpu.Device, textures);
 				var effect = SystemImpl.instance().CreateEffect(fileformat.BinaryFormat.Initialize(bytes));
 				control?.Invoke(effect);
-				var view = Matrix.CreateLookAt(new Vector3(0, 0, 10), Vector3.Zero, Vector3.Up);
-				var inv = Matrix.Invert(view);
-				var proj = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, 1, 1, 100);
-				var info = new DrawInfo(ref inv, ref view, ref proj);
-				var renderer = new RendererInfo();
-				renderer.SetDevice(device);
-				info.SetRenderer(renderer);
-				using var target = new RenderTarget2D(device, Size, Size, false, SurfaceFormat.Color, DepthFormat.Depth24);
-				device.SetRenderTarget(target);
-				device.Clear(clear);
-				for (int i = 0; i < 6; i++) effect.Update(new UpdateInfo());
-				effect.MakeVertex(info);
-				effect.Draw(info);
-				device.SetRenderTarget(null);
-				var pixels = new Color[Size * Size];
-				target.GetData(pixels);
-				return pixels;
+				return Scene.Render(gpu.Device, effect, 6, Matrix.CreateLookAt(new Vector3(0, 0, 10), Vector3.Zero, Vector3.Up),
+					Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, 1, 1, 100), clear);
 			});
 		}
 

@@ -30,10 +30,10 @@ namespace Fenvarex.Tests
 		public const int Size = 32;
 
 		/// returns the (textures, models, bmslns) hashes registered with ResourceManager
-		public static Hash[] Setup(GraphicsDevice device)
+		public static Hash[] Setup(GraphicsDevice device, Hash textures = null)
 		{
 			SystemImpl.instance().Initialize();
-			var hashes = new[] { new Hash(), new Hash(), new Hash() };
+			var hashes = new[] { textures ?? new Hash(), new Hash(), new Hash() };
 			ResourceManager.instance().RegisterHash(hashes);
 			var sv = new SequentialVertex();
 			sv.Initialize(device, 1 << 20, 2);
@@ -43,18 +43,20 @@ namespace Fenvarex.Tests
 		}
 
 		/// updates `frames` frames, draws with an orthographic camera covering [-extent, extent]² and returns the pixels (row 0 = top)
-		public static Color[] Render(GraphicsDevice device, EffectSystem.Effect effect, int frames, float extent)
+		public static Color[] Render(GraphicsDevice device, EffectSystem.Effect effect, int frames, float extent) =>
+			Render(device, effect, frames, Matrix.CreateLookAt(new Vector3(0, 0, 50), Vector3.Zero, Vector3.Up), Matrix.CreateOrthographic(extent * 2, extent * 2, 1, 100), Color.Black);
+
+		/// updates `frames` frames and draws with the given camera into a render target cleared to `clear`; returns the pixels
+		public static Color[] Render(GraphicsDevice device, EffectSystem.Effect effect, int frames, Matrix view, Matrix proj, Color clear)
 		{
-			var view = Matrix.CreateLookAt(new Vector3(0, 0, 50), Vector3.Zero, Vector3.Up);
 			var inv = Matrix.Invert(view);
-			var proj = Matrix.CreateOrthographic(extent * 2, extent * 2, 1, 100);
 			var info = new DrawInfo(ref inv, ref view, ref proj);
 			var renderer = new RendererInfo();
 			renderer.SetDevice(device);
 			info.SetRenderer(renderer);
 			using var target = new RenderTarget2D(device, Size, Size, false, SurfaceFormat.Color, DepthFormat.Depth24);
 			device.SetRenderTarget(target);
-			device.Clear(Color.Black);
+			device.Clear(clear);
 			for (int i = 0; i < frames; i++) effect.Update(new UpdateInfo());
 			effect.MakeVertex(info);
 			effect.Draw(info);
