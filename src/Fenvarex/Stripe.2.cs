@@ -305,6 +305,7 @@ namespace Fenvarex {
                     start_vertex_pointer_ = root.VertexBuffer(emitter_index, 0);
                 }
                 public void PrepareEndMakeVertex(SceneObjects.RootNodeBase root, int emitter_index) {
+                    if (start_vertex_pointer_ == -1) return;	// 頂点領域が確保されていない（非表示の参照など）
                     int end_vertex_pointer = root.VertexBuffer(emitter_index, 0);
 
                     float[] stream = VertexManager.instance().VertexBuffer();

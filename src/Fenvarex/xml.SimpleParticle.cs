@@ -194,6 +194,7 @@ namespace Fenvarex
                 // ----------------------------------------------------------------
                 public void PrepareEndMakeVertex(SceneObjects.RootNodeBase root, int emitter_index)
                 {
+                    if (start_vertex_pointer_ == -1) return;	// 頂点領域が確保されていない（非表示の参照など）
                     int end_vertex_pointer = root.VertexBuffer(emitter_index, 0);
                     float[] tbl = VertexManager.instance().VertexBuffer();
                     int vertex_buffer_index = VertexManager.instance().MakeVertexIndex();
