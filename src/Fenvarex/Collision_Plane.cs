@@ -28,13 +28,13 @@ namespace Fenvarex
                         switch (res.Field_Basic_FieldPlaneType())
                         {
                             case Fenvarex.EffectSystem.FieldPlaneTypeConst.FieldPlaneTypeConst_PlaneXY:
-                                field.plane_ = Fenvarex.MathUtil.vector3d.UnitZ;
+                                field.plane_.set(Fenvarex.MathUtil.vector3d.UnitZ);
                                 break;
                             case Fenvarex.EffectSystem.FieldPlaneTypeConst.FieldPlaneTypeConst_PlaneYZ:
-                                field.plane_ = Fenvarex.MathUtil.vector3d.UnitX;
+                                field.plane_.set(Fenvarex.MathUtil.vector3d.UnitX);
                                 break;
                             case Fenvarex.EffectSystem.FieldPlaneTypeConst.FieldPlaneTypeConst_PlaneZX:
-                                field.plane_ = Fenvarex.MathUtil.vector3d.UnitY;
+                                field.plane_.set(Fenvarex.MathUtil.vector3d.UnitY);
                                 break;
                             default:
                                 Fenvarex.MathUtil.ML_ASSERT(false);

@@ -84,7 +84,7 @@ namespace Fenvarex {
 				@param[in] c    設定したい描画色
 			*/
 			public void SetDiffuseColor(MathUtil.color_rgba c) {
-				diffuse_color_ = c;
+				diffuse_color_.set(c);
 				EnableParamChange(Register.DiffuseColor);
 			}
 
@@ -93,7 +93,7 @@ namespace Fenvarex {
 				@param[in] c    設定したいエミッション色
 			*/
 			public void SetEmissionColor(MathUtil.color_rgba c) {
-				emission_color_ = c;
+				emission_color_.set(c);
 				EnableParamChange(Register.EmissionColor);
 			}
 
@@ -128,7 +128,7 @@ namespace Fenvarex {
 				@param[in] v    設定したい値
 			*/
 			public void SetTexture0Scroll(MathUtil.vector3d v) {
-				texture0_scroll_ = v;
+				texture0_scroll_.set(v);
 				EnableParamChange(Register.Texture0Scroll);
 			}
 
@@ -137,7 +137,7 @@ namespace Fenvarex {
 				@param[in] v    設定したい値
 			*/
 			public void SetTexture1Scroll(MathUtil.vector3d v) {
-				texture1_scroll_ = v;
+				texture1_scroll_.set(v);
 				EnableParamChange(Register.Texture1Scroll);
 			}
 			//! 色加算値の設定
@@ -145,7 +145,7 @@ namespace Fenvarex {
 				@param[in] c    設定したい色加算値
 			*/
 			public void SetColorScale(MathUtil.color_rgba c) {
-				color_scale_ = c;
+				color_scale_.set(c);
 				EnableParamChange(Register.ColorScale);
 			}
 
@@ -154,7 +154,7 @@ namespace Fenvarex {
 				@param[in] p    設定したい位置オフセット
 			*/
 			public void SetOffsetPosition(MathUtil.vector3d p) {
-				offset_position_ = p;
+				offset_position_.set(p);
 				EnableParamChange(Register.OffsetPosition);
 			}
 
@@ -163,7 +163,7 @@ namespace Fenvarex {
 				@param[in] c    設定したい環境光の色
 			*/
 			public void SetAmbientLightColor(MathUtil.color_rgba c) {
-				ambient_light_color_ = c;
+				ambient_light_color_.set(c);
 				EnableParamChange(Register.AmbientLightColor);
 			}
 
@@ -172,7 +172,7 @@ namespace Fenvarex {
 				@param[in] v    設定したい光の方向
 			*/
 			public void SetLightDirection(MathUtil.vector3d v) {
-				light_direction_ = v;
+				light_direction_.set(v);
 				EnableParamChange(Register.LightDirection);
 			}
 
@@ -181,7 +181,7 @@ namespace Fenvarex {
 				@param[in] c    設定したい光源の色
 			*/
 			public void SetLightColor(MathUtil.color_rgba c) {
-				light_color_ = c;
+				light_color_.set(c);
 				EnableParamChange(Register.LightColor);
 			}
 
@@ -197,7 +197,7 @@ namespace Fenvarex {
 				@param[in] v    カメラの位置ベクトル
 			*/
 			public void SetCameraDirection(MathUtil.vector3d v) {
-				camera_direction_ = v;
+				camera_direction_.set(v);
 				EnableParamChange(Register.CameraDirection);
 			}
 
@@ -235,7 +235,7 @@ namespace Fenvarex {
 				@param[in] c    フォグ色
 			*/
 			public void SetFogColor(MathUtil.color_rgba c) {
-				fog_color_ = c;
+				fog_color_.set(c);
 				EnableParamChange(Register.FogColor);
 			}
 
@@ -244,7 +244,7 @@ namespace Fenvarex {
 				@param[in] d    フォグの範囲（開始、終了、1.0/終了-開始）
 			*/
 			public void SetFogArea(MathUtil.vector3d d) {
-				fog_area_ = d;
+				fog_area_.set(d);
 				EnableParamChange(Register.FogArea);
 			}
 

@@ -498,7 +498,7 @@ namespace Fenvarex
                             TempMatrix.normalize_row(ref TempVector, MathUtil.matrix44.row.y);
                             TempMatrix.normalize_row(ref TempVector, MathUtil.matrix44.row.z);
 
-                            now_speed = total_dec_value_.add(now_speed);
+                            now_speed.set(total_dec_value_.add(now_speed));
 
                             now_speed.mul33(now_speed, TempMatrix);
                             field_info.position_.sub(now_speed);

@@ -169,5 +169,39 @@ namespace Fenvarex.Tests
 			Assert.Equal(Color.Red, Centre(Render(Color.Black, false, null, near, far)));   // file order: far drawn last
 			Assert.Equal(Color.Lime, Centre(Render(Color.Black, true, null, near, far)));
 		}
+
+		[Fact]
+		public void FogMixesTheFogColourInByDistance()
+		{
+			var quad = Emitter(NodeTypeConst.NodeTypeConst_EmitterQuad, new MathUtil.color_rgba(1f, 1f, 1f, 1f));
+			quad["Material_DrawControl_FogEffect_"] = 1f;
+			var fog = new FogInfo { color_ = new MathUtil.color_rgba(1f, 0f, 0f, 1f), start_ = 0.1f, end_ = 0.4f, near_ = 1f, far_ = 1000f };
+			// fog density 1: fully visible up to near + start·(far-near), fully fogged from far - (1-end)·(far-near)
+			float clear = 1f + 0.1f * 999f, fogged = 1000f - 0.6f * 999f;
+			var res = fileformat.BinaryFormat.Initialize(BmbWriter.Write(new BmbWriter.Node { Children = { quad } }, version1_5: true));
+			gpu.Run(() =>
+			{
+				Scene.Setup(gpu.Device);
+				var effect = SystemImpl.instance().CreateEffect(res);
+				foreach (var d in new[] { 50f, 150f, 300f, 600f })
+				{
+					var px = Centre(Scene.Render(gpu.Device, effect, 1, Matrix.CreateLookAt(new Vector3(0, 0, d), Vector3.Zero, Vector3.Up),
+						Matrix.CreateOrthographic(8, 8, 1, 1000), Color.Black, fog));
+					int own = (int)Math.Round(255 * MathHelper.Clamp((fogged - d) / (fogged - clear), 0f, 1f));
+					Assert.True(px.R == 255 && Math.Abs(px.G - own) <= 1 && Math.Abs(px.B - own) <= 1, $"{d}: {px}, {own}");
+				}
+			});
+		}
+
+		[Fact]
+		public void AmbientLightSetByTheGameAfterANormalMappedDrawLeavesWhiteQuadsWhite()
+		{
+			var mapped = Emitter(NodeTypeConst.NodeTypeConst_EmitterQuad, new MathUtil.color_rgba(1f, 1f, 1f, 1f));
+			mapped["Texture_Basic_TextureDrawType_"] = TextureDrawTypeConst.TextureDrawTypeConst_Normalmapping;
+			Render(Color.Black, false, null, mapped);
+			gpu.Run(() => RenderStateManager.instance().SetAmbientLightColor(new Vector4(0.2f, 0.2f, 0.2f, 1f)));
+
+			Assert.Equal(Color.White, Centre(Render(Color.Black, false, null, Emitter(NodeTypeConst.NodeTypeConst_EmitterQuad, new MathUtil.color_rgba(1f, 1f, 1f, 1f)))));
+		}
 	}
 }

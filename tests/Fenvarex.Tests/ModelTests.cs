@@ -46,11 +46,12 @@ namespace Fenvarex.Tests
 		public static Color[] Render(GraphicsDevice device, EffectSystem.Effect effect, int frames, float extent) =>
 			Render(device, effect, frames, Matrix.CreateLookAt(new Vector3(0, 0, 50), Vector3.Zero, Vector3.Up), Matrix.CreateOrthographic(extent * 2, extent * 2, 1, 100), Color.Black);
 
-		/// updates `frames` frames and draws with the given camera into a render target cleared to `clear`; returns the pixels
-		public static Color[] Render(GraphicsDevice device, EffectSystem.Effect effect, int frames, Matrix view, Matrix proj, Color clear)
+		/// updates `frames` frames and draws with the given camera (and fog) into a render target cleared to `clear`; returns the pixels
+		public static Color[] Render(GraphicsDevice device, EffectSystem.Effect effect, int frames, Matrix view, Matrix proj, Color clear, FogInfo fog = null)
 		{
 			var inv = Matrix.Invert(view);
 			var info = new DrawInfo(ref inv, ref view, ref proj);
+			info.SetFogInfo(fog);
 			var renderer = new RendererInfo();
 			renderer.SetDevice(device);
 			info.SetRenderer(renderer);
