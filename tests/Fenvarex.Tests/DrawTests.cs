@@ -15,7 +15,7 @@ namespace Fenvarex.Tests
 		public DrawTests(Gpu gpu) { this.gpu = gpu; }
 
 		/// a visible emitter of `type` whose one particle (for a stripe, a trail along Y) of size 2 and the colour sits at (0, 0, z)
-		static BmbWriter.Node Emitter(NodeTypeConst type, MathUtil.color_rgba colour, float z = 0f)
+		internal static BmbWriter.Node Emitter(NodeTypeConst type, MathUtil.color_rgba colour, float z = 0f)
 		{
 			var n = new BmbWriter.Node(type) { ["Basic_Meta_Display_"] = true, ["Basic_Basic_Life_"] = 100, ["Blend_Basic_Alpha_"] = 1f,
 				["Generate_Constant_GenerateCount_"] = 1, ["Generate_Constant_GenerateTime_"] = 1, ["Generate_Constant_RepeatTime_"] = 1,

@@ -85,17 +85,10 @@ namespace Fenvarex.Tests
 		public void HiddenReferenceDrawsNothingOfItsOwnUntilShown()
 		{
 			// a white quad at (-4, 0) and a hidden reference to an effect whose red particle sits at (4, 0)
-			static BmbWriter.Node At(BmbWriter.Node n, float x, MathUtil.color_rgba c, params string[] colours)
-			{
-				n["Scale_Value_Initial_"] = new MathUtil.vector3d(2, 2, 2, 1);
-				n["Translate_Value_Initial_"] = new MathUtil.vector3d(x, 0, 0, 0);
-				foreach (var name in colours) n[name] = c;
-				return n;
-			}
-			var quad = At(Scene.Emitter(NodeTypeConst.NodeTypeConst_EmitterQuad, 1), -4, new MathUtil.color_rgba(1, 1, 1, 1),
-				"Color_VertexLeftTop_Value_", "Color_VertexRightTop_Value_", "Color_VertexLeftBottom_Value_", "Color_VertexRightBottom_Value_");
-			quad["Deformation_Size_Value_"] = new MathUtil.vector3d(1, 1, 0, 0);
-			var particle = At(Scene.Emitter(NodeTypeConst.NodeTypeConst_EmitterParticle, 1), 4, new MathUtil.color_rgba(1, 0, 0, 1), "Color_Center_Value_");
+			var quad = DrawTests.Emitter(NodeTypeConst.NodeTypeConst_EmitterQuad, new MathUtil.color_rgba(1, 1, 1, 1));
+			quad["Translate_Value_Initial_"] = new MathUtil.vector3d(-4, 0, 0, 0);
+			var particle = DrawTests.Emitter(NodeTypeConst.NodeTypeConst_EmitterParticle, new MathUtil.color_rgba(1, 0, 0, 1));
+			particle["Translate_Value_Initial_"] = new MathUtil.vector3d(4, 0, 0, 0);
 			var other = BmbWriter.Write(new BmbWriter.Node { Children = { particle } });
 			var reference = new BmbWriter.Node(NodeTypeConst.NodeTypeConst_ObjectReference) { ["Basic_Meta_Display_"] = false, ["Basic_Basic_ReferenceNodeName_"] = "other" };
 			var res = fileformat.BinaryFormat.Initialize(BmbWriter.Write(new BmbWriter.Node { Children = { quad, reference } }, bmslns: new[] { ("other", "other.bmb") }));
