@@ -138,7 +138,7 @@ namespace Fenvarex
 
                         if (field.detected_flag_ == 0.0f)
                         {
-                            field.detected_flag_ = field.plane_.dot(position);
+                            field.detected_flag_ = field.plane_.dot(position) - field.plane_.dot(field_pos);
                         }
 
                         if (prev_position.is_unit()) return;
@@ -173,7 +173,7 @@ namespace Fenvarex
                         {
                             tempNormal.set(plane_normal);
                             dst.sub(obj_pos, tempNormal.mul(distance2));
-                            dst_diff = (obj_pos - obj_pre_pos);
+                            dst_diff.sub(obj_pos, obj_pre_pos);
                             dst_diff.normalize();
                             dst_diff.mul(obj_size - MathUtil.abs(distance2));
                             return true;
