@@ -65,7 +65,7 @@ namespace Fenvarex
                 p.translate_.value_.set(res.Translate_Value_Curve().Value(ref tempVector, p.LifeRate(), random_seed, res.Translate_Value_Range()));
 
                 p.rotate_.value_.mac(p.rotate_.speed_, update_info.GetUpdateFrame());
-                p.translate_.value_.mac(p.generate_shape_.position_, update_info.GetUpdateFrame());
+                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
             }
             private static void Update_NewtonDynamics_CurveValue_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -103,7 +103,6 @@ namespace Fenvarex
 
                 if (res.Scale_Basic_Square())
                 {
-                    p.scale_.speed_.X *= update_info.GetUpdateFrame();
                     p.scale_.speed_.Y = p.scale_.speed_.X;
                     p.scale_.speed_.Z = p.scale_.speed_.X;
                 }
@@ -120,7 +119,6 @@ namespace Fenvarex
 
                 if (res.Scale_Basic_Square())
                 {
-                    p.scale_.speed_.X *= update_info.GetUpdateFrame();
                     p.scale_.speed_.Y = p.scale_.speed_.X;
                     p.scale_.speed_.Z = p.scale_.speed_.X;
                 }
@@ -140,7 +138,6 @@ namespace Fenvarex
 
                 if (res.Scale_Basic_Square())
                 {
-                    p.scale_.speed_.X *= update_info.GetUpdateFrame();
                     p.scale_.speed_.Y = p.scale_.speed_.X;
                     p.scale_.speed_.Z = p.scale_.speed_.X;
                 }
@@ -152,7 +149,7 @@ namespace Fenvarex
                 p.scale_.value_.mac(p.scale_.speed_, update_info.GetUpdateFrame());
                 p.scale_.value_.maximum0();
                 p.rotate_.value_.mac(p.rotate_.speed_, update_info.GetUpdateFrame());
-                p.translate_.value_.mac(p.generate_shape_.position_, update_info.GetUpdateFrame());
+                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
             }
             private static void Update_NewtonDynamics_CurveSpeed_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -160,7 +157,6 @@ namespace Fenvarex
 
                 if (res.Scale_Basic_Square())
                 {
-                    p.scale_.speed_.X *= update_info.GetUpdateFrame();
                     p.scale_.speed_.Y = p.scale_.speed_.X;
                     p.scale_.speed_.Z = p.scale_.speed_.X;
                 }
@@ -206,7 +202,7 @@ namespace Fenvarex
 
                 p.translate_.value_.set(res.Translate_Value_Curve().Value(ref tempVector, p.LifeRate(), random_seed, res.Translate_Value_Range()));
 
-                p.translate_.value_.mac(p.generate_shape_.position_, update_info.GetUpdateFrame());
+                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
             }
             private static void Update_CurveValue_Constant_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -262,7 +258,7 @@ namespace Fenvarex
 
                 p.scale_.value_.mac(p.scale_.speed_, update_info.GetUpdateFrame());
                 p.scale_.value_.maximum0();
-                p.translate_.value_.mac(p.generate_shape_.position_, update_info.GetUpdateFrame());
+                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
             }
             private static void Update_CurveValue_NewtonDynamics_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -349,7 +345,7 @@ namespace Fenvarex
 
                 p.translate_.value_.set(res.Translate_Value_Curve().Value(ref tempVector, p.LifeRate(), random_seed, res.Translate_Value_Range()));
 
-                p.translate_.value_.mac(p.generate_shape_.position_, update_info.GetUpdateFrame());
+                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
             }
             private static void Update_CurveValue_CurveValue_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -387,7 +383,6 @@ namespace Fenvarex
 
                 if (res.Scale_Basic_Square())
                 {
-                    p.scale_.speed_.X *= update_info.GetUpdateFrame();
                     p.scale_.speed_.Y = p.scale_.speed_.X;
                     p.scale_.speed_.Z = p.scale_.speed_.X;
                 }
@@ -405,7 +400,6 @@ namespace Fenvarex
 
                 if (res.Scale_Basic_Square())
                 {
-                    p.scale_.speed_.X *= update_info.GetUpdateFrame();
                     p.scale_.speed_.Y = p.scale_.speed_.X;
                     p.scale_.speed_.Z = p.scale_.speed_.X;
                 }
@@ -426,7 +420,6 @@ namespace Fenvarex
 
                 if (res.Scale_Basic_Square())
                 {
-                    p.scale_.speed_.X *= update_info.GetUpdateFrame();
                     p.scale_.speed_.Y = p.scale_.speed_.X;
                     p.scale_.speed_.Z = p.scale_.speed_.X;
                 }
@@ -439,7 +432,7 @@ namespace Fenvarex
 
                 p.scale_.value_.mac(p.scale_.speed_, update_info.GetUpdateFrame());
                 p.scale_.value_.maximum0();
-                p.translate_.value_.mac(p.generate_shape_.position_, update_info.GetUpdateFrame());
+                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
             }
             private static void Update_CurveValue_CurveSpeed_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -447,7 +440,6 @@ namespace Fenvarex
 
                 if (res.Scale_Basic_Square())
                 {
-                    p.scale_.speed_.X *= update_info.GetUpdateFrame();
                     p.scale_.speed_.Y = p.scale_.speed_.X;
                     p.scale_.speed_.Z = p.scale_.speed_.X;
                 }
@@ -498,7 +490,7 @@ namespace Fenvarex
                 p.translate_.value_.set(res.Translate_Value_Curve().Value(ref tempVector, p.LifeRate(), random_seed, res.Translate_Value_Range()));
 
                 p.rotate_.value_.mac(p.rotate_.speed_, update_info.GetUpdateFrame());
-                p.translate_.value_.mac(p.generate_shape_.position_, update_info.GetUpdateFrame());
+                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
             }
             private static void Update_CurveSpeed_Constant_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
