@@ -131,7 +131,6 @@ namespace Fenvarex
                                     m44.set_translate(t_v1);
                                     break;
                                 case TranslateParentNodeInfluenceTypeConst.TranslateParentNodeInfluenceTypeConst_OnGenerateTime:
-                                    m44 = packet.generate_time_hierarchy_parent_matrix_;
                                     p.GetGenerateTimeParentMatrix().translate(ref t_v1);
                                     m44.set_translate(t_v1);
                                     break;
@@ -140,8 +139,8 @@ namespace Fenvarex
                                     break;
                             }
 
-                            p.SetParentMatrix(m44);
-                            p.SetParentScale(scale);
+                            p.SetParentMatrixCopy(m44);
+                            p.SetParentScaleCopy(scale);
 
                         }
                     }
