@@ -381,7 +381,6 @@ namespace Fenvarex
 											m.set_translate(scratchVector1);
 											break;
 										case TranslateParentNodeInfluenceTypeConst.TranslateParentNodeInfluenceTypeConst_OnGenerateTime:
-											m = packet.generate_time_hierarchy_parent_matrix_;
 											quad.GetGenerateTimeParentMatrix().translate(ref scratchVector1);
 											m.set_translate(scratchVector1);
 											break;
@@ -389,8 +388,8 @@ namespace Fenvarex
 											break;
 									}
 
-									quad.SetParentMatrix(m);
-									quad.SetParentScale(v);
+									quad.SetParentMatrixCopy(m);
+									quad.SetParentScaleCopy(v);
 								}
 							}
 
