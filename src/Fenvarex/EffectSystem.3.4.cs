@@ -72,6 +72,7 @@ namespace Fenvarex
                     if (result == false)
                     {
                         ReleaseEffect(effect);
+                        effect = null;
                     }
                 }
 
