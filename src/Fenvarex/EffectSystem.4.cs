@@ -560,8 +560,9 @@ namespace Fenvarex
 							dst.PrepareBeginMakeVertex(root_, ResourceEmitterIndex());
 							int active_node_head;
 							active_node_head = 0;
-							foreach (EffectSystem.SceneObjects.emitter.Base.PrimGenerator generator in generator_array_)
+							for (int gen_index = 0; gen_index < active_gen_count_; gen_index++)
 							{
+								EffectSystem.SceneObjects.emitter.Base.PrimGenerator generator = generator_array_[gen_index];
 								int all_active_node_count;
 								all_active_node_count = generator.ActiveCountPerFrame();
 								if (all_active_node_count == 0)
