@@ -752,7 +752,7 @@ namespace Fenvarex
                     {
                         if (this.field_buffer_ != null)
                         {
-                            for(int n=0; n<this.active_node_count_; ++n)
+                            for(int n=0; n<this.active_count_per_frame_; ++n)
                             {
                                 int node_index = this.active_node_index_[n];
                                 ControlParam cp = this.control_param_array_[node_index];
@@ -772,7 +772,7 @@ namespace Fenvarex
                     {
                         if (this.field_buffer_ != null)
                         {
-                            for(int n=0; n<this.active_node_count_; ++n)
+                            for(int n=0; n<this.active_count_per_frame_; ++n)
                             {
                                 int node_index = this.active_node_index_[n];
                                 ControlParam cp = this.control_param_array_[node_index];
