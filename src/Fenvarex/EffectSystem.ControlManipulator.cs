@@ -56,7 +56,7 @@ namespace Fenvarex
                 p.scale_.value_.mac(p.scale_.speed_, update_info.GetUpdateFrame());
                 p.scale_.value_.maximum0();
                 p.rotate_.value_.mac(p.rotate_.speed_, update_info.GetUpdateFrame());
-                p.translate_.value_.mac(p.generate_shape_.position_, update_info.GetUpdateFrame());
+                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
             }
 
             private static void Update_CurveSpeed_NewtonDynamics_CurveSpeed(uint random_seed, UpdateInfo update_info,
@@ -171,7 +171,7 @@ namespace Fenvarex
                         res.Translate_Value_Range()));
 
                 p.rotate_.value_.mac(p.rotate_.speed_, update_info.GetUpdateFrame());
-                p.translate_.value_.mac(p.generate_shape_.position_, update_info.GetUpdateFrame());
+                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
             }
 
             private static void Update_CurveSpeed_CurveValue_CurveSpeed(uint random_seed, UpdateInfo update_info,
@@ -224,7 +224,6 @@ namespace Fenvarex
 
                 if(res.Scale_Basic_Square())
                 {
-                    p.scale_.speed_.X *= update_info.GetUpdateFrame();
                     p.scale_.speed_.Y = p.scale_.speed_.X;
                     p.scale_.speed_.Z = p.scale_.speed_.X;
                 }
@@ -248,7 +247,6 @@ namespace Fenvarex
 
                 if(res.Scale_Basic_Square())
                 {
-                    p.scale_.speed_.X *= update_info.GetUpdateFrame();
                     p.scale_.speed_.Y = p.scale_.speed_.X;
                     p.scale_.speed_.Z = p.scale_.speed_.X;
                 }
@@ -275,7 +273,6 @@ namespace Fenvarex
 
                 if(res.Scale_Basic_Square())
                 {
-                    p.scale_.speed_.X *= update_info.GetUpdateFrame();
                     p.scale_.speed_.Y = p.scale_.speed_.X;
                     p.scale_.speed_.Z = p.scale_.speed_.X;
                 }
@@ -292,7 +289,7 @@ namespace Fenvarex
                 p.scale_.value_.mac(p.scale_.speed_, update_info.GetUpdateFrame());
                 p.scale_.value_.maximum0();
                 p.rotate_.value_.mac(p.rotate_.speed_, update_info.GetUpdateFrame());
-                p.translate_.value_.mac(p.generate_shape_.position_, update_info.GetUpdateFrame());
+                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
             }
 
             private static void Update_CurveSpeed_CurveSpeed_CurveSpeed(uint random_seed, UpdateInfo update_info,
@@ -303,7 +300,6 @@ namespace Fenvarex
 
                 if(res.Scale_Basic_Square())
                 {
-                    p.scale_.speed_.X *= update_info.GetUpdateFrame();
                     p.scale_.speed_.Y = p.scale_.speed_.X;
                     p.scale_.speed_.Z = p.scale_.speed_.X;
                 }
