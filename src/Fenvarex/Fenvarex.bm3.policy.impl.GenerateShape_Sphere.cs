@@ -20,6 +20,7 @@ namespace Fenvarex
 					)
 					{
 						EffectSystem.policy.Implementations.PositionMaker.Sphere(ref param.position_, random, res_inside, res_outside, res_start_h, res_end_h, res_start_v, res_end_v);
+						slope.set_unit();
 						slope.mul_rot_xyz(res_slope);
 						param.position_.mul(slope);
 						param.direction_.set(param.position_);
