@@ -22,6 +22,7 @@ namespace Fenvarex
                         Fenvarex.EffectSystem.policy.Implementations.PositionMaker.Cylinder(
                             ref param.position_, random, res_inside, res_outside, res_start_h, res_end_h);
 
+                        slope.set_unit();
                         slope.mul_rot_xyz(res_slope);
 
                         param.direction_.set(param.position_.X, 0, param.position_.Z, 1.0f);
