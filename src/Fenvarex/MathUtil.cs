@@ -749,9 +749,10 @@ namespace Fenvarex
 					MathUtil.swap(ref Transform.M12, ref Transform.M21);
 					MathUtil.swap(ref Transform.M13, ref Transform.M31);
 					MathUtil.swap(ref Transform.M23, ref Transform.M32);
-					M30 = -(M00*M30 + M01*M31 + M02*M32);
-	                M31 = -(M10*M30 + M11*M31 + M12*M32);
-	                M32 = -(M20*M30 + M21*M31 + M22*M32);
+					float tx = M30, ty = M31, tz = M32;
+					M30 = -(tx*M00 + ty*M10 + tz*M20);
+	                M31 = -(tx*M01 + ty*M11 + tz*M21);
+	                M32 = -(tx*M02 + ty*M12 + tz*M22);
 					return this;
 				}
 				public void	lookat_r(vector3d eye, vector3d at, vector3d upDir){
@@ -805,8 +806,8 @@ namespace Fenvarex
 				public struct detail
 				{
 					[FieldOffset(0)]public Matrix16Values Elements;
-					[FieldOffset(0)]public float[,] Grid;					
-					[FieldOffset(0)]public float[] Flat;
+					[FieldOffset(64)]public float[,] Grid;					
+					[FieldOffset(72)]public float[] Flat;
 				}
 			}
 			#endregion
@@ -858,7 +859,7 @@ namespace Fenvarex
 			    public			float				length(){ return Xyzw.Length(); }
 			    public			float				length_sq(){ return Xyzw.LengthSquared(); }
 			    public			vector3d			set_length(float l){
-				  float length_sq = this.length_sq();
+				  float length_sq = Xyzw.X*Xyzw.X + Xyzw.Y*Xyzw.Y + Xyzw.Z*Xyzw.Z;
 					if(length_sq > 0){
 					  float mul = l * MathUtil.inverse_sqrtf(length_sq);
 					  this.Xyzw.X *= mul;
@@ -1072,8 +1073,8 @@ namespace Fenvarex
 				public void enable_auto_shuffle(){ is_enable_auto_shuffle_ = true; }
 				public void disable_auto_shuffle(){ is_enable_auto_shuffle_ = false; }
 				public bool is_enable_auto_shuffle(){ return is_enable_auto_shuffle_; }
-				public	int i32(int max){ auto_shuffle(); return max==0 ? 0 : MathUtil.residue((int)seed_.data_[3],max); }
-				public	int i32(int min, int max){ auto_shuffle(); return min==max ? min : MathUtil.residue((int)seed_.data_[3],max-min)+min; }
+				public	int i32(int max){ auto_shuffle(); return max==0 ? 0 : MathUtil.residue((int)(seed_.data_[3] >> 1),max); }
+				public	int i32(int min, int max){ auto_shuffle(); return min==max ? min : MathUtil.residue((int)(seed_.data_[3] >> 1),max-min)+min; }
 				public	int i32_range(int base_, int range){ return i32(base_-range, base_+range); }
 				public	int i32_range_base0(int range){ return i32(-range, range); }
 				public	float f32(float max){ auto_shuffle(); return (float)seed_.data_[3]/(float)0xFFFFFFFF*max; }
