@@ -128,7 +128,6 @@ public partial class EffectSystem
               m.set_translate( scratchVector1 );
             break;
             case TranslateParentNodeInfluenceTypeConst.TranslateParentNodeInfluenceTypeConst_OnGenerateTime:
-              m = packet.generate_time_hierarchy_parent_matrix_;
               cp.GetGenerateTimeParentMatrix().translate( ref scratchVector1 );
               m.set_translate( scratchVector1 );
             break;
@@ -137,8 +136,8 @@ public partial class EffectSystem
             break;
             }
 
-            cp.SetParentMatrix( m );
-            cp.SetParentScale( sp );
+            cp.SetParentMatrixCopy( m );
+            cp.SetParentScaleCopy( sp );
           }
         }
 
