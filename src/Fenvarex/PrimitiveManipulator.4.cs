@@ -120,7 +120,6 @@ public partial class EffectSystem
 								break;
 							case TranslateParentNodeInfluenceTypeConst.TranslateParentNodeInfluenceTypeConst_OnGenerateTime:
 								// 生成時にファイル側からパーティクル側へセットしている
-								m = packet.generate_time_hierarchy_parent_matrix_;
 								p.GetGenerateTimeParentMatrix().translate(ref scratchTranslate);
 								m.set_translate(scratchTranslate);
 								break;
@@ -130,9 +129,9 @@ public partial class EffectSystem
 						}
 
 
-						p.SetParentMatrix(m);
+						p.SetParentMatrixCopy(m);
 
-						p.SetParentScale(temp_v0);
+						p.SetParentScaleCopy(temp_v0);
 					}
 				}
 
