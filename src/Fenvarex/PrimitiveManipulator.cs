@@ -214,15 +214,14 @@ namespace Fenvarex
                                     break;
                                 case TranslateParentNodeInfluenceTypeConst.TranslateParentNodeInfluenceTypeConst_OnGenerateTime:
                                     {
-                                        r = d.generate_time_hierarchy_parent_matrix_;
                                         p.GetGenerateTimeParentMatrix().translate(ref tempVector1);
                                         r.set_translate(tempVector1);
                                     }
                                     break;
                                 default: MathUtil.ML_ASSERT(false); break;
                             }
-                            p.SetParentMatrix(r);
-                            p.SetParentScale(s);
+                            p.SetParentMatrixCopy(r);
+                            p.SetParentScaleCopy(s);
                         }
                     }
 
