@@ -258,7 +258,7 @@ namespace Fenvarex
 					}
 				}
 
-				if (IsParamChange(Register.ModelVertexCount))
+				if (IsParamChange(Register.PointSpriteScale))
 				{
 					t_v.set(point_sprite_scale_,
 	                    	point_sprite_scale_,
@@ -266,7 +266,7 @@ namespace Fenvarex
 	                    	point_sprite_scale_);
 					if (shader.SetVertexVectorParam(device_, VectorParamType.VectorParamTypeConst_point_sprite_scale, t_v))
 					{
-						DisableParamChange(Register.ModelVertexCount);
+						DisableParamChange(Register.PointSpriteScale);
 					}
 				}
 

@@ -227,7 +227,7 @@ namespace Fenvarex {
 			*/
 			public void SetPointSpriteScale(float s) {
 				point_sprite_scale_ = s;
-				EnableParamChange(Register.ModelVertexCount);
+				EnableParamChange(Register.PointSpriteScale);
 			}
 
 			//! フォグ色をセット
