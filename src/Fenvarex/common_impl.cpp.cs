@@ -544,6 +544,7 @@ namespace Fenvarex
                         MathUtil.ML_ASSERT(res_b.NodeType == NodeTypeConst.NodeTypeConst_FieldGoal);
                         fileformat.BinaryFormat.EffectField_Goal goal = (fileformat.BinaryFormat.EffectField_Goal)res_b;
 
+                        slope.set_unit();
                         // ゴールの場所
                         switch(goal.Field_Basic_FieldGoalShapeType())
                         {
