@@ -773,6 +773,7 @@ Initialize (
         					res_inside,
         					res_outside
 											);
+  slope.set_unit();
   slope.mul_rot_xyz( res_slope);
   param.direction_.set( param.position_);	// また、direction_の計算を行う。
   if( MathUtil.abs( param.direction_.X) < MathUtil.abs( param.direction_.Y)) {
