@@ -128,6 +128,14 @@ namespace Fenvarex.Tests
 		}
 
 		[Fact]
+		public void RandomIntegersStayWithinTheirBounds()
+		{
+			var random = new MathUtil.random();
+			Assert.All(Enumerable.Range(0, 100).Select(_ => random.i32(0, 3)), n => Assert.InRange(n, 0, 2));
+			Assert.All(Enumerable.Range(0, 100).Select(_ => random.i32(4)), n => Assert.InRange(n, 0, 3));
+		}
+
+		[Fact]
 		public void TimingCountsTheKeysFromAFrameOnAndItsLoopEndsAtTheLastKey()
 		{
 			var timing = Floats(Type.KeyframeTypeConst_Linear, (0f, 3.7f), (0.5f, 2f), (0.75f, 1f));
