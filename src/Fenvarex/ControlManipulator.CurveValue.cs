@@ -65,7 +65,7 @@ namespace Fenvarex
                 p.translate_.value_.set(res.Translate_Value_Curve().Value(ref tempVector, p.LifeRate(), random_seed, res.Translate_Value_Range()));
 
                 p.rotate_.value_.mac(p.rotate_.speed_, update_info.GetUpdateFrame());
-                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
+                p.translate_.value_.add(p.generate_shape_.position_);
             }
             private static void Update_NewtonDynamics_CurveValue_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -149,7 +149,7 @@ namespace Fenvarex
                 p.scale_.value_.mac(p.scale_.speed_, update_info.GetUpdateFrame());
                 p.scale_.value_.maximum0();
                 p.rotate_.value_.mac(p.rotate_.speed_, update_info.GetUpdateFrame());
-                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
+                p.translate_.value_.add(p.generate_shape_.position_);
             }
             private static void Update_NewtonDynamics_CurveSpeed_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -202,7 +202,7 @@ namespace Fenvarex
 
                 p.translate_.value_.set(res.Translate_Value_Curve().Value(ref tempVector, p.LifeRate(), random_seed, res.Translate_Value_Range()));
 
-                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
+                p.translate_.value_.add(p.generate_shape_.position_);
             }
             private static void Update_CurveValue_Constant_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -258,7 +258,7 @@ namespace Fenvarex
 
                 p.scale_.value_.mac(p.scale_.speed_, update_info.GetUpdateFrame());
                 p.scale_.value_.maximum0();
-                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
+                p.translate_.value_.add(p.generate_shape_.position_);
             }
             private static void Update_CurveValue_NewtonDynamics_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -345,7 +345,7 @@ namespace Fenvarex
 
                 p.translate_.value_.set(res.Translate_Value_Curve().Value(ref tempVector, p.LifeRate(), random_seed, res.Translate_Value_Range()));
 
-                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
+                p.translate_.value_.add(p.generate_shape_.position_);
             }
             private static void Update_CurveValue_CurveValue_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -432,7 +432,7 @@ namespace Fenvarex
 
                 p.scale_.value_.mac(p.scale_.speed_, update_info.GetUpdateFrame());
                 p.scale_.value_.maximum0();
-                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
+                p.translate_.value_.add(p.generate_shape_.position_);
             }
             private static void Update_CurveValue_CurveSpeed_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -490,7 +490,7 @@ namespace Fenvarex
                 p.translate_.value_.set(res.Translate_Value_Curve().Value(ref tempVector, p.LifeRate(), random_seed, res.Translate_Value_Range()));
 
                 p.rotate_.value_.mac(p.rotate_.speed_, update_info.GetUpdateFrame());
-                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
+                p.translate_.value_.add(p.generate_shape_.position_);
             }
             private static void Update_CurveSpeed_Constant_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {

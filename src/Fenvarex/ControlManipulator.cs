@@ -180,7 +180,7 @@ namespace Fenvarex
             private static void Update_Const_Const_CurveValue(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
                 p.translate_.value_.set(res.Translate_Value_Curve().Value(ref tempVector, p.LifeRate(), random_seed, res.Translate_Value_Range()));
-                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
+                p.translate_.value_.add(p.generate_shape_.position_);
             }
             private static void Update_Const_Const_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -218,7 +218,7 @@ namespace Fenvarex
 
                 p.scale_.value_.mac(p.scale_.speed_, update_info.GetUpdateFrame());
                 p.scale_.value_.maximum0();
-                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
+                p.translate_.value_.add(p.generate_shape_.position_);
             }
             private static void Update_Const_NewtonDynamics_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -288,7 +288,7 @@ namespace Fenvarex
                 }
 
                 p.translate_.value_.set(res.Translate_Value_Curve().Value(ref tempVector, p.LifeRate(), random_seed, res.Translate_Value_Range()));
-                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
+                p.translate_.value_.add(p.generate_shape_.position_);
             }
             private static void Update_Const_CurveValue_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -362,7 +362,7 @@ namespace Fenvarex
                 p.scale_.value_.mac(p.scale_.speed_, update_info.GetUpdateFrame());
                 p.scale_.value_.maximum0();
 
-                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
+                p.translate_.value_.add(p.generate_shape_.position_);
             }
             private static void Update_Const_CurveSpeed_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -407,7 +407,7 @@ namespace Fenvarex
                 p.translate_.value_.set(res.Translate_Value_Curve().Value(ref tempVector, p.LifeRate(), random_seed, res.Translate_Value_Range()));
 
                 p.rotate_.value_.mac(p.rotate_.speed_, update_info.GetUpdateFrame());
-                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
+                p.translate_.value_.add(p.generate_shape_.position_);
             }
             private static void Update_NewtonDynamics_Const_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {
@@ -456,7 +456,7 @@ namespace Fenvarex
                 p.scale_.value_.mac(p.scale_.speed_, update_info.GetUpdateFrame());
                 p.scale_.value_.maximum0();
                 p.rotate_.value_.mac(p.rotate_.speed_, update_info.GetUpdateFrame());
-                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
+                p.translate_.value_.add(p.generate_shape_.position_);
             }
             private static void Update_NewtonDynamics_NewtonDynamics_CurveSpeed(uint random_seed, EffectSystem.UpdateInfo update_info, EffectSystem.Resources.Null res, EffectSystem.ControlParam p, PrimitiveUpdateInfo primitive_update_info, MathUtil.random random)
             {

@@ -56,7 +56,7 @@ namespace Fenvarex
                 p.scale_.value_.mac(p.scale_.speed_, update_info.GetUpdateFrame());
                 p.scale_.value_.maximum0();
                 p.rotate_.value_.mac(p.rotate_.speed_, update_info.GetUpdateFrame());
-                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
+                p.translate_.value_.add(p.generate_shape_.position_);
             }
 
             private static void Update_CurveSpeed_NewtonDynamics_CurveSpeed(uint random_seed, UpdateInfo update_info,
@@ -171,7 +171,7 @@ namespace Fenvarex
                         res.Translate_Value_Range()));
 
                 p.rotate_.value_.mac(p.rotate_.speed_, update_info.GetUpdateFrame());
-                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
+                p.translate_.value_.add(p.generate_shape_.position_);
             }
 
             private static void Update_CurveSpeed_CurveValue_CurveSpeed(uint random_seed, UpdateInfo update_info,
@@ -289,7 +289,7 @@ namespace Fenvarex
                 p.scale_.value_.mac(p.scale_.speed_, update_info.GetUpdateFrame());
                 p.scale_.value_.maximum0();
                 p.rotate_.value_.mac(p.rotate_.speed_, update_info.GetUpdateFrame());
-                p.translate_.value_.mac(p.generate_shape_.position_, 1.0f);
+                p.translate_.value_.add(p.generate_shape_.position_);
             }
 
             private static void Update_CurveSpeed_CurveSpeed_CurveSpeed(uint random_seed, UpdateInfo update_info,
