@@ -318,9 +318,9 @@ namespace Fenvarex
 								MathUtil.ML_STATIC_ASSERT( (int)RotateParentNodeInfluenceTypeConst.RotateParentNodeInfluenceTypeConst_MAX == 3 );
 								MathUtil.ML_STATIC_ASSERT( (int)RotateParentNodeInfluenceTypeConst.RotateParentNodeInfluenceTypeConst_Off == (int)RotateModeTypeConst.RotateModeTypeConst_Off );
 
-								TranslateParentNodeInfluenceTypeConst translate_parent_node_influence_type_= (TranslateParentNodeInfluenceTypeConst)res.Basic_ParentNodeInfluence_TranslateParentNodeInfluenceType();
-								RotateParentNodeInfluenceTypeConst    rotate_parent_node_influence_type_   = (RotateParentNodeInfluenceTypeConst   )res.Basic_ParentNodeInfluence_RotateParentNodeInfluenceType();
-								ScaleParentNodeInfluenceTypeConst     scale_parent_node_influence_type_    = (ScaleParentNodeInfluenceTypeConst    )res.Basic_ParentNodeInfluence_ScaleParentNodeInfluenceType();
+								TranslateParentNodeInfluenceTypeConst translate_parent_node_influence_type_= res.Basic_ParentNodeInfluence_TranslateParentNodeInfluenceType();
+								RotateParentNodeInfluenceTypeConst    rotate_parent_node_influence_type_   = res.Basic_ParentNodeInfluence_RotateParentNodeInfluenceType();
+								ScaleParentNodeInfluenceTypeConst     scale_parent_node_influence_type_    = res.Basic_ParentNodeInfluence_ScaleParentNodeInfluenceType();
 								
 								for( int i = 0; i < active_node_count; ++i ) {
 									int prim_index = active_node_index_array[i];
