@@ -404,6 +404,7 @@ namespace Fenvarex
 			{
 				effect_ = new Microsoft.Xna.Framework.Graphics.Effect(device, fx_binary);
 				MathUtil.ML_ASSERT(effect_ != null);
+				vertex_decl_ = ShaderBinary.Declaration(fx_binary);
 				
 				Microsoft.Xna.Framework.Graphics.EffectParameterCollection param_collect = effect_.Parameters;
 

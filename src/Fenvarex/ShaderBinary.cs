@@ -12,6 +12,7 @@ namespace Fenvarex
 	public static class ShaderBinary
 	{
 		static Dictionary<string, byte[]> cache_ = new Dictionary<string, byte[]>();
+		static Dictionary<byte[], EffectSystem.VertexDeclarationType> declaration_ = new Dictionary<byte[], EffectSystem.VertexDeclarationType>();
 		static List<string> param_names_;
 		static List<int> param_counts_;
 
@@ -158,7 +159,15 @@ namespace Fenvarex
 			string vs_text = "uniform vec4 " + vs.name_ + "[" + vs.size_ + "];\nuniform vec4 posFixup;\n" + vb + vary + "void main()\n{\n" + vm + "}\n";
 			string ps_text = (ps.size_ > 0 ? "uniform vec4 " + ps.name_ + "[" + ps.size_ + "];\n" : "") + pb + vary + "void main()\n{\n" + pm + "}\n";
 			foreach (string[] s in samplers) { s[2] = param_names_.Count.ToString(); param_names_.Add(s[0].Substring(0, s[0].Length - 2)); param_counts_.Add(0); }
-			return Write(vs_text, ps_text, vs, ps, attrs, samplers);
+			byte[] bin = Write(vs_text, ps_text, vs, ps, attrs, samplers);
+			declaration_[bin] = Enum.Parse<EffectSystem.VertexDeclarationType>("VertexDeclaration_" + (tex == "normalmapping" ? "Normalmapping" : "P" + (lgt ? "N" : "") + (col ? "C" : "") + (tex != null ? "T" : "") + (layer2 ? "T" : "")));
+			return bin;
+		}
+
+		// 変種で描く頂点の頂点宣言（Shader.Load が使う。法線マップは描画側と同じ Normalmapping）
+		public static VertexDeclaration Declaration(byte[] bin)
+		{
+			return EffectSystem.GetDeclaration(declaration_[bin]);
 		}
 
 		// MGFX 10 / OpenGL の形式で書き出す

@@ -158,6 +158,16 @@ namespace Fenvarex.Tests
 			Assert.Equal(OrangePixel, Centre(one));
 			Assert.Equal(Color.Black, Corner(one));
 			Assert.Equal(Color.Yellow, Centre(two));
+
+			// the two-layer shader's vertex declaration is the one the quad's two-layer vertices are written in
+			var info = new EffectSystem.VertexInfo();
+			var policy = new EffectSystem.RenderDevicePolicy();
+			policy.EnableVertexColor();
+			policy.EnableTexture();
+			policy.SetTextureDrawType(TextureDrawTypeConst.TextureDrawTypeConst_Add);
+			policy.GetVertexInfo(info);
+			Assert.Equal(EffectSystem.GetDeclaration(EffectSystem.VertexDeclarationType.VertexDeclaration_PCTT).GetVertexElements(), info.Element());
+			Assert.Equal(4, info.ElementNum());
 		}
 
 		[Fact]
